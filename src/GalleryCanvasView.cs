@@ -77,6 +77,7 @@ public class GalleryCanvasView : MonoBehaviour, ILevelsView {
         }
 
         controller = cont;
+        StartCoroutine(AnimateActiveCells());
     }
 
 

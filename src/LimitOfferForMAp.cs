@@ -346,6 +346,6 @@ public class LimitOfferForMAp : MonoBehaviour {
 	
 	void Close()
 	{
-		
+		OOAA.Deativator ("Popup_window_close");
 	}
 }

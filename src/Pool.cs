@@ -11,7 +11,7 @@ public class Pool : PoolBase
 {
     private static Pool _instance = null;
 
-    public List<FlyingRocket> rockets ;
+    public List<FlyingRocket> rockets = new List<FlyingRocket>();
     /// <summary>
     /// root is the steered rotation and pos the per-step move. Both are set in RocketChecker and
     /// applied in RocketsUpdate.
@@ -247,7 +247,7 @@ public class Pool : PoolBase
             sprite.scale = new Vector3(1,1,1);
         }
     }
-    public List<RocketSmoke> lst;
+    public List<RocketSmoke> lst = new List<RocketSmoke>();
 
     /// <summary>
     /// Every entry except none has a name here. none logs and returns null.
@@ -315,9 +315,7 @@ public class Pool : PoolBase
 	//спавнит объект в position
 	public static GameObject Animate(Explosion exp, Vector3 position, string layer = null)
 	{
-	    // This reads _instance directly, so the pool must already have been loaded through
-	    // instance.
-	    GameObject go = _instance.spawnAtPoint(name(exp), position);
+	    GameObject go = instance.spawnAtPoint(name(exp), position);
         return go;
 	}
 
@@ -325,7 +323,7 @@ public class Pool : PoolBase
 	//спавнит объект на transform
 	public static GameObject Animate(Explosion exp, Transform transform, string layer = null)
 	{
-	    GameObject go = _instance.spawnAtPoint(name(exp), transform);
+	    GameObject go = instance.spawnAtPoint(name(exp), transform);
         return go;
 	}
 

@@ -527,9 +527,7 @@ public class UIShopModel : MonoBehaviour
             ProgressManager.instance.levels.SetActiveLastAvailable(out pack, out number);
 
             levels.active_pack = pack;
-            // A level number of 9 is stored as 8, while the local number keeps 9 for the level
-            // lookup below.
-            levels.active_level = number == 9 ? (byte)8 : number;
+            levels.active_level = number;
 
             if (levels.active_level == 0)
                 levels.active_level = 1;

@@ -1,0 +1,62 @@
+// The host program: does the Unity player's part around the scripts. It builds and loads the first
+// scene ("MainPreloader", or the one named as the first argument), runs frames, and reads input
+// lines from standard input (see README.md), printing the log and each scene load.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main (string[] args)
+	{
+		Host.echo = true;
+		Scenes.Install ();
+		Host.LoadScene (args.Length > 0 ? args [0] : "MainPreloader");
+		Host.Frames (args.Length > 1 ? int.Parse (args [1]) : 300);
+		string line;
+		while (!Host.quit && (line = Console.ReadLine ()) != null) {
+			string[] w = line.Trim ().Split (' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w [0].StartsWith ("#"))
+				continue;
+			string arg = w.Length > 1 ? w [1] : "";
+			Console.WriteLine ("> " + line.Trim ());
+			switch (w [0]) {
+			case "key":
+				Host.PressKey (Enum.Parse<KeyCode> (arg));
+				break;
+			case "hold":
+				Host.HoldKey (Enum.Parse<KeyCode> (arg), true);
+				break;
+			case "release":
+				Host.HoldKey (Enum.Parse<KeyCode> (arg), false);
+				break;
+			case "axis":
+				string[] a = arg.Split (' ');
+				Host.SetAxis (a [0], float.Parse (a [1], System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "tap":
+				if (!Host.Tap (arg))
+					Console.WriteLine ("(nothing named \"" + arg + "\" to tap; trying it as a GUI button next frame)");
+				break;
+			case "down":
+			case "up":
+				if (!Host.Press (arg, w [0] == "down"))
+					Console.WriteLine ("(no \"" + arg + "\" to press)");
+				break;
+			case "click":
+				string[] p = arg.Split (' ');
+				Host.Click (new Vector3 (float.Parse (p [0]), float.Parse (p [1])));
+				break;
+			case "wait":
+				Host.Frames (int.Parse (arg) - 1);
+				break;
+			case "quit":
+				return 0;
+			default:
+				Console.WriteLine ("(unknown command; see README.md)");
+				continue;
+			}
+			Host.Frame ();
+		}
+		return 0;
+	}
+}

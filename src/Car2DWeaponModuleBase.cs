@@ -1,0 +1,75 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Rockets: Fire spends one from the barrel and hands a "Rocket" to the Pool, which steers it at
+/// Target; a rocket that reaches its rival deals damage and bursts.
+/// </summary>
+[System.Serializable]
+public class Car2DWeaponModuleBase : Car2DModuleBase
+{
+	public Car2DPowerModuleBase.Barrel barrel = new Car2DPowerModuleBase.Barrel();
+	public float damage = 50f;
+
+	List<Pool.FlyingRocket> flying = new List<Pool.FlyingRocket>();
+
+	public void Init(Transform car)
+	{
+		this.car = car.gameObject;
+	}
+
+	/// <summary>
+	/// The nearest live rival ahead of the car, or null.
+	/// </summary>
+	public Transform Target
+	{
+		get
+		{
+			Transform target = null;
+			foreach (Transform t in RaceManager.instance.carTransforms)
+			{
+				if (t.gameObject.activeSelf && t.GetComponent<Car2DAIController>() != null && t.position.x > car.transform.position.x
+					&& (target == null || t.position.x < target.position.x))
+					target = t;
+			}
+			return target;
+		}
+	}
+
+	public void Fire()
+	{
+		if (!Enabled || barrel.Value < 1)
+			return;
+		barrel.Value -= 1;
+		GameObject rocket = Object.Instantiate(Resources.Load<GameObject>("Rocket"), car.transform.position + Vector3.right * 2, Quaternion.identity);
+		rocket.SetActive(true);
+		Pool.FlyingRocket flyingRocket = new Pool.FlyingRocket(rocket.transform, Target, 5f, 20f);
+		Pool.instance.rockets.Add(flyingRocket);
+		flying.Add(flyingRocket);
+	}
+
+	/// <summary>
+	/// grantedWithoutPickup: the rockets came from no pickup object (a reward, a revive).
+	/// </summary>
+	public void Increase(float value, bool grantedWithoutPickup)
+	{
+		barrel.Value += value;
+	}
+
+	protected override void Step()
+	{
+		for (int i = flying.Count - 1; i >= 0; i--)
+		{
+			Pool.FlyingRocket rocket = flying[i];
+			if (!rocket.transform.gameObject.activeSelf)
+				flying.RemoveAt(i);
+			else if (rocket.transformTarget != null && Vector3.Distance(rocket.transform.position, rocket.transformTarget.position) < 1.5f)
+			{
+				rocket.transformTarget.GetComponent<Car2DAIController>().HealthModule.Damage(damage);
+				// The Pool bursts it on its next check.
+				rocket.lifeTime = 0;
+				flying.RemoveAt(i);
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What the level gallery's view reports back (LevelGalleryModel).
+/// </summary>
+public interface ILevelsController
+{
+	void OnLevelClick(int pack, int level);
+}

@@ -1,0 +1,4 @@
+public static class TutorialInterface
+{
+	public static bool isTutorial;
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The shop screen drawn over UIShopModel: totals, the coins and fuel panels, the first-visit
+/// tutorial.
+/// </summary>
+public class UIShopView : UIShopModel
+{
+	public GameObject TutorialGO;
+	public GameObject CoinsPanel, FuelPanel, EarnStarsWindow;
+	public Text CoinsText, StarsText, CarNameText, EarnStarsText;
+
+	public override void InitView()
+	{
+		CarNameText.text = CarInfo.Name;
+		CoinsText.text = TotalCoins.ToString();
+		StarsText.text = TotalStars.ToString();
+		TutorialGO.SetActive(ProgressManager.instance.tutorial.p_tutorShop == 0);
+	}
+
+	/// <summary>
+	/// true opens the coins panel, false the fuel panel.
+	/// </summary>
+	public override void ShowCoinsPanel(bool isCoins = false)
+	{
+		(isCoins ? CoinsPanel : FuelPanel).SetActive(true);
+	}
+
+	public override void ShowEarnStarsWindow(int stars)
+	{
+		EarnStarsText.text = stars.ToString();
+		EarnStarsWindow.SetActive(true);
+	}
+
+	/// <summary>
+	/// Saves (base), shows the new balance and updates the mechanic achievements.
+	/// </summary>
+	public override void RefreshStats()
+	{
+		base.RefreshStats();
+		CoinsText.text = TotalCoins.ToString();
+		CheckUpgradesAchievements();
+	}
+}

@@ -1,0 +1,62 @@
+// Stand-in for Unity's Rigidbody2D: holds mass, velocity and forces and moves its object by its
+// velocity each fixed step; no collisions, no gravity.
+namespace UnityEngine
+{
+	public enum ForceMode2D
+	{
+		Force = 0,
+		Impulse = 1
+	}
+
+	public class Rigidbody2D : Component
+	{
+		public float mass = 1f;
+		public Vector2 velocity;
+		public float angularVelocity;
+		public bool simulated = true;
+		public bool isKinematic;
+		public float gravityScale = 1f;
+
+		public Vector2 position
+		{
+			get { return transform.position; }
+			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
+		}
+
+		public float rotation
+		{
+			get { return transform.rotation.eulerAngles.z; }
+			set { transform.rotation = Quaternion.AngleAxis(value, Vector3.forward); }
+		}
+
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+		{
+			if (mode == ForceMode2D.Impulse)
+				velocity += force / mass;
+			else
+				velocity += force / mass * Time.fixedDeltaTime;
+		}
+
+		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+		{
+			if (mode == ForceMode2D.Impulse)
+				angularVelocity += torque / mass;
+			else
+				angularVelocity += torque / mass * Time.fixedDeltaTime;
+		}
+
+		public void MovePosition(Vector2 position)
+		{
+			this.position = position;
+		}
+
+		void FixedUpdate()
+		{
+			if (!simulated)
+				return;
+			float dt = Time.fixedDeltaTime;
+			transform.position += (Vector3)(velocity * dt);
+			transform.Rotate(0f, 0f, angularVelocity * dt);
+		}
+	}
+}
