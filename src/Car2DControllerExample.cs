@@ -43,7 +43,7 @@ public class Car2DControllerExample : MonoBehaviour, ICarControlls
 		effectedList.Add(GameObject.Find ("Hull"));
 
 		// Everything below runs only for the car that records a ghost.
-		if(!WriteGhost)return;
+		if(!WriteGhost){GhostModule.StartPlay();return;}
 	    EngineModule.Init(wheelBodyList,gameObject);
 		SuspensionModule.Init(gameObject.GetComponent<Rigidbody2D> (), wheelBodyList);
 		TurboModule.Init(bodyList);
@@ -54,6 +54,8 @@ public class Car2DControllerExample : MonoBehaviour, ICarControlls
 		HealthModule.Enabled = true;
 		TurboModule.Enabled = true;
 		WeaponModule.Enabled = true;
+		JumpModule.Enabled = true;
+		GhostModule.StartRecording();
 	}
 
 	/// <summary>

@@ -333,8 +333,10 @@ namespace UnityEngine
 
 		public static void Reset ()
 		{
-			foreach (GameObject go in objects.ToList ())
+			foreach (GameObject go in objects.ToList ()) {
 				go.destroyed = true;
+				go.components.ForEach (c => c.destroyed = true);
+			}
 			objects.Clear ();
 			routines.Clear ();
 			destroys.Clear ();
