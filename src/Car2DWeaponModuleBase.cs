@@ -26,10 +26,10 @@ public class Car2DWeaponModuleBase : Car2DModuleBase
 		get
 		{
 			Transform target = null;
-			foreach (Transform t in RaceManager.instance.carTransforms)
+			foreach (Car2DAIController rival in Object.FindObjectsOfType<Car2DAIController>())
 			{
-				if (t.gameObject.activeSelf && t.GetComponent<Car2DAIController>() != null && t.position.x > car.transform.position.x
-					&& (target == null || t.position.x < target.position.x))
+				Transform t = rival.transform;
+				if (t.position.x > car.transform.position.x && (target == null || t.position.x < target.position.x))
 					target = t;
 			}
 			return target;
