@@ -1,6 +1,7 @@
 // Stands in for the platform game service (cloud save, leaderboards, achievements). Nothing is
-// reached: calls are logged, achievement progress is kept here as a running total tests can read,
-// and no cloud save is ever found (only a test raises OnAvailableSaveFound).
+// reached: calls are logged, achievement progress is kept here for tests to read (the game reports
+// its current count, e.g. all flips so far; like the service, progress is never lowered), and no
+// cloud save is ever found (only a test raises OnAvailableSaveFound).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,10 +33,10 @@ public static class GameCenterWrapper
 
 	public static void AchievementUpdate(AchievementType type, int value)
 	{
-		int total;
-		achievements.TryGetValue(type, out total);
-		achievements[type] = total + value;
-		Debug.Log("GameCenterWrapper.AchievementUpdate " + type + " +" + value + " = " + achievements[type]);
+		int best;
+		achievements.TryGetValue(type, out best);
+		achievements[type] = Math.Max(best, value);
+		Debug.Log("GameCenterWrapper.AchievementUpdate " + type + " " + value);
 	}
 
 	public static void LeaderboardKillsSubmit(int kills)
