@@ -8,6 +8,14 @@ public static class Program
 {
 	public static int Main (string[] args)
 	{
+		Run (args);
+		// Unity writes PlayerPrefs when the application quits.
+		PlayerPrefs.Save ();
+		return 0;
+	}
+
+	static void Run (string[] args)
+	{
 		Host.echo = true;
 		Scenes.Install ();
 		Host.LoadScene (args.Length > 0 ? args [0] : "MainPreloader");
@@ -50,13 +58,12 @@ public static class Program
 				Host.Frames (int.Parse (arg) - 1);
 				break;
 			case "quit":
-				return 0;
+				return;
 			default:
 				Console.WriteLine ("(unknown command; see README.md)");
 				continue;
 			}
 			Host.Frame ();
 		}
-		return 0;
 	}
 }
