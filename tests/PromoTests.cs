@@ -83,6 +83,7 @@ public class PromoTests : GameTest, IDisposable
 		Until (() => v.TimerText.text == "12");
 		Assert.Equal ("https://tool.promo-config.example/media/video_2.mp4", v.Video.url);
 		Assert.False (v.PreloaderObj.activeSelf);
+		Assert.Equal (v.ColorElements, v.TimerFill.color);
 		Until (() => v.VideoDownloadAnim.GetBool ("is_ON"));
 		Assert.Equal ("7", v.TimerText.text);
 		Assert.False (v.GoToBanerBut.gameObject.activeSelf);
