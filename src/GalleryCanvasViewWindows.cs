@@ -4,7 +4,7 @@ using SerializableClasses;
 
 /// <summary>
 /// The level gallery's windows: totals, briefing, buy-pack offer, congratulations, tournament and
-/// sign-in panels.
+/// sign-in panels. The buttons are wired in the inspector.
 /// </summary>
 public class GalleryCanvasViewWindows : MonoBehaviour, ILevelsWindowsView
 {
@@ -12,28 +12,19 @@ public class GalleryCanvasViewWindows : MonoBehaviour, ILevelsWindowsView
 	public GameObject NoCupsPanel, BuyPackPanel, TurnireOpenedWindow, CongratsPanel;
 	public GameObject fbNewObj, fbNewObjConnected;
 
-	[Header("totals")]
 	public Text CupsText;
 	public Text StarsText;
-
-	[Header("buy pack")]
 	public Text BuyPackPrice;
-	public Button BuyPackBtn;
 
 	[Header("briefing")]
 	public Animator ToDoAnimator;
 	public Text ToDoText;
-	public Button ToDoPlayBtn;
-	public Button ToDoCloseBtn;
 
 	ILevelsController controller;
 
 	public void Init(ILevelsController cont)
 	{
 		controller = cont;
-		BuyPackBtn.onClick.AddListener(OnBuyPackClick);
-		ToDoPlayBtn.onClick.AddListener(() => GameManager.instance.LoadLevel("Shop"));
-		ToDoCloseBtn.onClick.AddListener(CloseToDoList);
 	}
 
 	public void SetCupsStar(string cups, string stars)
@@ -51,7 +42,7 @@ public class GalleryCanvasViewWindows : MonoBehaviour, ILevelsWindowsView
 	/// <summary>
 	/// Goes to the store; only a successful purchase opens all levels.
 	/// </summary>
-	void OnBuyPackClick()
+	public void OnBuyPackClick()
 	{
 		Audio.PlayAsync("btn_push");
 		InAppManager.instance.Purchase(InAppSettings.Purchases.OpenAllLevelsAnd, delegate
@@ -83,5 +74,15 @@ public class GalleryCanvasViewWindows : MonoBehaviour, ILevelsWindowsView
 	public void CloseToDoList()
 	{
 		ToDoAnimator.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The briefing's play button: the tournament is driven in its own car, so it goes straight to
+	/// the upgrades; other levels first choose a car.
+	/// </summary>
+	public void OnPlayClick()
+	{
+		Audio.PlayAsync("btn_push");
+		GameManager.instance.LoadLevel(ProgressManager.instance.levels.isTurnire ? "Shop" : "CarSelect");
 	}
 }

@@ -16,8 +16,8 @@ namespace UnityEngine
 		internal static List<(Object obj, float at)> destroys = new List<(Object, float)> ();
 		static List<Component> pending = new List<Component> ();
 		static int building;
-		static string load;
-		static bool loadAdditive;
+		// scene loads asked for this frame, in order (a plain load drops the ones before it)
+		static List<(string name, bool additive)> loads = new List<(string, bool)> ();
 		static float fixedAccum;
 		static List<string> release = new List<string> ();
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo> ();
@@ -265,7 +265,7 @@ namespace UnityEngine
 				destroys.Remove (d);
 				DestroyNow (d.obj);
 			}
-			if (load != null)
+			if (loads.Count > 0)
 				LoadNow ();
 		}
 
@@ -306,22 +306,25 @@ namespace UnityEngine
 
 		internal static void RequestLoad (string name, bool additive)
 		{
-			load = name;
-			loadAdditive = additive;
+			if (!additive)
+				loads.Clear ();
+			loads.Add ((name, additive));
 		}
 
 		static void LoadNow ()
 		{
-			string name = load;
-			load = null;
-			if (!loadAdditive) {
-				foreach (GameObject go in Live ())
-					if (go.transform.parent == null && !go.keep)
-						DestroyNow (go);
-				Application.loadedLevelName = name;
+			var list = loads.ToList ();
+			loads.Clear ();
+			foreach (var (name, additive) in list) {
+				if (!additive) {
+					foreach (GameObject go in Live ())
+						if (go.transform.parent == null && !go.keep)
+							DestroyNow (go);
+					Application.loadedLevelName = name;
+				}
+				Log ("[scene] " + name + (additive ? " (additive)" : ""));
+				Build (() => SceneBuilder?.Invoke (name));
 			}
-			Log ("[scene] " + name + (loadAdditive ? " (additive)" : ""));
-			Build (() => SceneBuilder?.Invoke (name));
 		}
 
 		// Loads a scene at once (the host's first scene, and tests).
@@ -342,7 +345,7 @@ namespace UnityEngine
 			destroys.Clear ();
 			pending.Clear ();
 			Prefabs.Clear ();
-			load = null;
+			loads.Clear ();
 			quit = false;
 			log.Clear ();
 			fixedAccum = 0;
