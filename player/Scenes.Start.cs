@@ -7,7 +7,6 @@ public static partial class Scenes
 	static void MainPreloader ()
 	{
 		GameObject canvas = Go ("Canvas", ui: true);
-		Go ("EscQuitGame").Add<EscQuitGame> ();
 		Go ("VideoConfig_Loader").Add<VideoConfig_Loader> ();
 		GameObject fade = Go ("Fade", canvas.transform, ui: true);
 		fade.Add<Animator> ();
@@ -22,19 +21,30 @@ public static partial class Scenes
 	static void Menu ()
 	{
 		Transform canvas = Go ("Canvas", ui: true).transform;
-		Go ("EscQuitGame").Add<EscQuitGame> ();
 		var model = Go ("MenuModel").Add<MenuModel> ();
 		model.menuView = model.gameObject.Add<MenuView> (v => v.model = model);
 		Btn ("Play", canvas, model.OnButtonPlayClick);
 		Btn ("Shop", canvas, model.OnButtonShopClick);
 		Btn ("DailyBonus", canvas, model.ShowDailyBonus);
 		Go ("TopPanel", canvas, ui: true).Add<ScalerForIPhoneX> (s => s.position = new Vector3 (0, -60));
+		// The settings window with its language flags (a flag sprite is named after its language).
+		var settings = Go ("Settings").Add<SettingsInspector> (s => {
+			s.SettingsView = Panel ("SettingsView", canvas);
+			s.Localization = ScriptableObject.CreateInstance<TestLocalizationScript> ();
+		});
+		Btn ("SettingsBtn", canvas, () => settings.SettingsView.SetActive (true));
+		Btn ("SettingsBack", settings.SettingsView.transform, settings.OnBackBtnClick);
+		foreach (string code in new[] { "en", "ru" }) {
+			settings.Localization.Languages.Add (new Language { Code = code, isActive = code == "en" });
+			GameObject flag = Go ("Flag_" + code, settings.SettingsView.transform, ui: true);
+			flag.Add<Image> (i => i.sprite = new Sprite { name = code });
+			flag.Add<SetLanguageButton> ();
+		}
 	}
 
 	static void Locations ()
 	{
 		Transform canvas = Go ("Canvas", ui: true).transform;
-		Go ("EscQuitGame").Add<EscQuitGame> ();
 		var view = Go ("LocationsSelectView").Add<LocationsSelectView> (v => {
 			v.OpenColor = Color.white;
 			v.ClosedColor = Color.gray;
@@ -78,7 +88,6 @@ public static partial class Scenes
 	static void CarSelect ()
 	{
 		Transform canvas = Go ("Canvas", ui: true).transform;
-		Go ("EscQuitGame").Add<EscQuitGame> ();
 		var view = Go ("CarSelectView").Add<CarSelectView> ();
 		view.LockedWindow.Window = Go ("LockedWindow", canvas, false, ui: true);
 	}

@@ -63,10 +63,10 @@ public class LocationsSelectView : LocationsSelectLogic {
                 LocationsView[i].CompleatedAnimator.gameObject.SetActive(true);
                 // The reveal trigger fires once per pack. The flag is stored on the pack, so later
                 // visits go straight to the completed state.
-                if (!ProgressManager.instance.levels.Pack(i).packAnimed)
+                if (!ProgressManager.instance.levels.Pack(i + 1).packAnimed)
                 {
                     LocationsView[i].CompleatedAnimator.SetTrigger("isShowed");
-                    ProgressManager.instance.levels.Pack(i).packAnimed = true;
+                    ProgressManager.instance.levels.Pack(i + 1).packAnimed = true;
                 }
                 LocationsView[i].CompleatedAnimator.SetBool("Compleated", true);
             }
