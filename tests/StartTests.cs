@@ -164,6 +164,28 @@ public class StartTests : GameTest
 		Assert.Equal (3, game.activeCar);
 		Assert.Contains ("megapack", Progress.purchases);
 		Assert.Equal ("u1", Progress.facebook.fb_id);
+
+		// With progress found, a cloud save is offered once the player reaches Levels.
+		Gm.OnStateChange (GameManager.gameState.Menu);
+		Host.Frames (2);
+		GameCenterWrapper.RaiseAvailableSaveFound ();
+		Host.Frame ();
+		Assert.False (Logged ("ShowCloudProgress"));
+		Gm.OnStateChange (GameManager.gameState.Levels);
+		Host.Frame ();
+		Assert.True (Logged ("GameCenterWrapper.ShowCloudProgress"));
+	}
+
+	[Fact]
+	public void MenuLanguageFlagsAndTheIPhoneXShift ()
+	{
+		Load ("Menu", 2);
+		Host.Tap ("SettingsBtn");
+		Host.Frame ();
+		Host.Tap ("Flag_ru");
+		var languages = Object.FindObjectOfType<SettingsInspector> ().Localization.Languages;
+		Assert.True (languages [1].isActive && !languages [0].isActive);
+		Assert.Equal (Vector3.zero, GameObject.Find ("TopPanel").GetComponent<RectTransform> ().anchoredPosition3D);
 	}
 
 	[Fact]
