@@ -1,4 +1,5 @@
 // Scenes of start-up and the menus: MainPreloader, Comix, Menu, Locations, Preloader, CarSelect.
+// No EscQuitGame here: GameManager adds its own, and a second one would act twice on one press.
 using UnityEngine;
 using UnityEngine.UI;
 
