@@ -91,5 +91,6 @@ public static partial class Scenes
 		Transform canvas = Go ("Canvas", ui: true).transform;
 		var view = Go ("CarSelectView").Add<CarSelectView> ();
 		view.LockedWindow.Window = Go ("LockedWindow", canvas, false, ui: true);
+		Btn ("Next", canvas, view.OnNextClick);
 	}
 }

@@ -17,4 +17,12 @@ public class CarSelectView : MonoBehaviour
 	{
 		GameManager.instance.OnStateChange(GameManager.gameState.CarSelect);
 	}
+
+	/// <summary>
+	/// The next button: on to the upgrades of the active car, the way back from there.
+	/// </summary>
+	public void OnNextClick()
+	{
+		GameManager.instance.LoadLevel("Shop");
+	}
 }

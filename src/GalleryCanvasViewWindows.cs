@@ -83,6 +83,7 @@ public class GalleryCanvasViewWindows : MonoBehaviour, ILevelsWindowsView
 	public void OnPlayClick()
 	{
 		Audio.PlayAsync("btn_push");
+		ProgressManager.instance.game.activeLevelSelected = true;
 		GameManager.instance.LoadLevel(ProgressManager.instance.levels.isTurnire ? "Shop" : "CarSelect");
 	}
 }
