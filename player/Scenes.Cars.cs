@@ -15,6 +15,7 @@ public static partial class Scenes
 			Go ("Detail" + i, body.transform).Add<SpriteRenderer> (s => s.sortingOrder = 1);
 		for (int i = 0; i < 2; i++) {
 			GameObject wheel = Go (i == 0 ? "WheelBack" : "WheelFront", car.transform);
+			wheel.layer = car.layer;
 			wheel.transform.localPosition = new Vector3 (i == 0 ? -1 : 1, -0.5f);
 			wheel.Add<CircleCollider2D> (c => c.radius = 0.4f);
 			wheel.Add<Rigidbody2D> ();

@@ -514,10 +514,10 @@ public class RaceManager : RaceManagerBase
         
         bool ghost_create = false;
         Car2DController GhostCar1 = null;
-        // Ghost data is stored under keys like "pack_level_num" for num 0 to 3. Key "2_5_1" builds
+        // Ghost data is stored under keys like "pack_level_num" for num 0 to 4. Key "2_5_1" builds
         // the ghost from Car_Player_1. The first match wins, and null is returned when none
         // exists.
-        for (int num = 0; num < 4; num++)
+        for (int num = 0; num < 5; num++)
         {
             if (PlayerPrefs.HasKey(ProgressManager.instance.levels.active_pack + "_" + ProgressManager.instance.levels.active_level + "_" + num) && !ghost_create)
             {
