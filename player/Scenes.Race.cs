@@ -13,7 +13,6 @@ public static partial class Scenes
 		Go ("Main Camera", tag: "MainCamera").Add<Camera> ();
 		Go ("RaceManager").Add<RaceManager> ();
 		Go ("Pool").Add<Pool> ();
-		Go ("EscQuitGame").Add<EscQuitGame> ();
 
 		// The track: hills, pickups every 15 units, scenery by difficulty.
 		for (int i = 0; i < 2; i++) {

@@ -67,6 +67,7 @@ public class RaceTests : GameTest
 		Host.Frames (180);
 		Assert.True (race.car.position.x > 30 && boss.position.x > 40);
 		Assert.Equal (race.car.position.x, Camera.main.transform.position.x);
+		Assert.Equal (race.car.position.x / 2, GameObject.Find ("Parallax_2").transform.position.x, 2);
 		Assert.NotNull (GameObject.Find ("CoinBoost5"));
 	}
 
