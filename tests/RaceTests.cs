@@ -173,7 +173,7 @@ public class RaceTests : GameTest
 	{
 		Race (2, 9).carTransforms [1].GetComponent<Car2DAIController> ().HealthModule.Damage (1000);
 		Assert.Equal (1, RaceManager.instance.enemiesKilled);
-		Assert.True (Logged ("AchievementUpdate VALIANT +1"));
+		Assert.True (Logged ("AchievementUpdate VALIANT 1"));
 		Assert.Equal (" Boss killed", View.bonusMessageLabel.text);
 	}
 
