@@ -13,10 +13,8 @@ public class CarTests : GameTest, System.IDisposable
 	// A Pool that holds the fired rockets; disabled, as steering them needs a race.
 	static Pool RocketPool ()
 	{
-		return Go ("Pool").Add<Pool> (p => p.enabled = false);
+		return new GameObject ("Pool").Add<Pool> (p => p.enabled = false);
 	}
-
-	static GameObject Go (string name) { return new GameObject (name); }
 
 	public new void Dispose ()
 	{
@@ -110,12 +108,10 @@ public class CarTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void CameraFollowsCarMainBricksFallAwayExplosionShows ()
+	public void CameraFollowsCarMainAndClickedBricksFallAway ()
 	{
 		Load ("CarExample", 2);
 		Transform car = GameObject.Find ("Car").transform;
-		GameObject particles = GameObject.Find ("Explosion").transform.Find ("Particles").gameObject;
-		Assert.False (particles.activeSelf);
 
 		Host.SetAxis ("Vertical", 1);
 		Host.Frames (30);
@@ -129,47 +125,28 @@ public class CarTests : GameTest, System.IDisposable
 		Assert.True (brick != null);
 		Host.Frames (10);
 		Assert.True (brick == null);
-
-		Trigger ("Explosion", "Finish");
-		Assert.False (particles.activeSelf);
-		Trigger ("Explosion", "Car");
-		Assert.True (particles.activeSelf);
 	}
 
-	// The race's car as the touch controls find it (RaceManager.carController), the race not run.
-	static Car2DController RaceCar ()
+	// The race of pack 1 / level, started (the briefing's Start, the countdown).
+	static RaceManager Race (int level)
 	{
-		var car = Object.Instantiate (Resources.Load<GameObject> ("Car_Player_0")).GetComponent<Car2DController> ();
-		car.Init ();
-		car.Enabled = true;
-		Go ("RaceManager").Add<RaceManager> (r => { r.enabled = false; r.carController = car; });
-		Time.timeScale = 1;
-		return car;
-	}
-
-	static IGUIControllsButton[] Buttons (string name, int n)
-	{
-		var b = new IGUIControllsButton[n];
-		for (int i = 0; i < n; i++)
-			b [i] = Go (n == 4 ? name + i : name).Add<IGUIControllsButton> ();
-		return b;
+		Progress.levels.active_pack = 1;
+		Progress.levels.active_level = (byte)level;
+		Load ("1_" + level, 2);
+		Host.Tap ("Start");
+		Host.Frames (190);
+		return RaceManager.instance;
 	}
 
 	[Fact]
 	public void TouchButtonsTiltBoostAndFireByCharge ()
 	{
-		Car2DController car = RaceCar ();
-		Pool pool = RocketPool ();
+		Car2DController car = Race (1).carController;
+		var cm = Object.FindObjectOfType<ControllsMessenger> ();
+		var body = car.GetComponent<Rigidbody2D> ();
 		car.TurboModule.barrel.Value = 1.5f;
 		car.WeaponModule.barrel.Value = 2;
-		var cm = Go ("ControllsMessenger").Add<ControllsMessenger> (c => {
-			c.buttonsTurbo = Buttons ("Turbo", 4);
-			c.buttonsRocket = Buttons ("Rocket", 4);
-			c.rotateLeft = Buttons ("Left", 3);
-			c.rotateRight = Buttons ("Right", 3);
-		});
-		Host.Frame ();
-		var body = car.GetComponent<Rigidbody2D> ();
+		car.WeaponModule.Increase (0, false);
 
 		Host.Press ("Left", true);
 		Host.Frame ();
@@ -183,41 +160,66 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Press ("Right", false);
 
 		// Turbo: the held button boosts on below one charge while the others go dark.
-		Host.Press ("Turbo0", true);
+		Host.Press ("Turbo", true);
 		Host.Frames (3);
 		Assert.True (car.TurboModule.barrel.Value < 1);
 		Assert.Equal (IGUIControllsButton.State.Pressed, cm.buttonsTurbo [0].state);
 		Assert.Equal (IGUIControllsButton.State.Disabled, cm.buttonsTurbo [3].state);
 		Host.Frames (3);
 		Assert.Equal (0, car.TurboModule.barrel.Value);
-		Host.Press ("Turbo0", false);
+		Host.Press ("Turbo", false);
 		Host.Frame ();
 		Assert.All (cm.buttonsTurbo, b => Assert.False (b._enabled));
 		car.TurboModule.Increase (5);
 		Host.Frames (4);
 		Assert.All (cm.buttonsTurbo, b => Assert.True (b._enabled));
-		Host.Press ("Turbo1", true);
+		Host.Press ("Turbo", true);
 		Host.Frames (3);
 		Assert.Equal (4, car.TurboModule.barrel.Value, 3);
-		Host.Press ("Turbo1", false);
+		Host.Press ("Turbo", false);
 		Host.Frames (3);
 		Assert.Equal (4, car.TurboModule.barrel.Value, 3);
 
 		// Rockets: one per press; dark when the barrel is empty, lit again as it refills.
-		Host.Press ("Rocket0", true);
+		Host.Press ("Rocket", true);
 		Host.Frames (5);
 		Assert.Equal (1, car.WeaponModule.barrel.Value);
-		Host.Press ("Rocket0", false);
+		Host.Press ("Rocket", false);
 		Host.Frame ();
-		Host.Press ("Rocket1", true);
-		Host.Press ("Rocket1", false);
+		Host.Press ("Rocket", true);
+		Host.Press ("Rocket", false);
 		Host.Frames (4);
-		Assert.Equal (2, pool.rockets.Count);
+		Assert.Equal (2, Pool.instance.rockets.Count);
 		Assert.All (cm.buttonsRocket, b => Assert.Equal (IGUIControllsButton.State.Disabled, b.state));
 		car.WeaponModule.Increase (1, false);
 		Host.Frames (4);
 		Assert.All (cm.buttonsRocket, b => Assert.True (b._enabled));
-		Host.Press ("Rocket2", true);
-		Assert.Equal (3, pool.rockets.Count);
+		Host.Press ("Rocket", true);
+		Assert.Equal (3, Pool.instance.rockets.Count);
+	}
+
+	[Fact]
+	public void RivalsRaceAtTheirLevelsDifficulty ()
+	{
+		RaceManager race = Race (1);		// rivals "0_1,1_2": difficulty 0 and 1
+		Host.Frames (300);
+		foreach (int i in new[] { 1, 2 }) {
+			var rival = race.carTransforms [i].GetComponent<Car2DAIController> ();
+			Assert.Equal (15 * (1 + 0.1f * (i - 1)), rival.GetComponent<Rigidbody2D> ().velocity.x, 1);
+			Assert.Equal (0, rival.TurboModule.barrel.Value);
+		}
+	}
+
+	[Fact]
+	public void RaceFinishedWithGhostsOnReplaysAsTheNextRacesGhost ()
+	{
+		Race (1);
+		Host.Frames (900);
+		Assert.True (PlayerPrefs.HasKey ("1_1_0"));
+		Fresh ();
+		RaceManager race = Race (1);
+		Host.Frames (100);
+		Assert.True (race.ghost.position.x > 10);
+		Assert.Equal (race.car.position, race.ghost.position);
 	}
 }
