@@ -50,7 +50,7 @@ public class CarTests : GameTest, System.IDisposable
 		Host.HoldKey (KeyCode.LeftShift, true);
 		Host.Frames (30);
 		float turbo = car.TurboModule.barrel.Value;
-		Assert.InRange (turbo, 30, 41);
+		Assert.Equal (40, turbo, 3);
 		Host.HoldKey (KeyCode.LeftShift, false);
 		Host.Frames (5);
 		Assert.Equal (turbo, car.TurboModule.barrel.Value, 3);
@@ -127,12 +127,12 @@ public class CarTests : GameTest, System.IDisposable
 		Assert.True (brick == null);
 	}
 
-	// The race of pack 1 / level, started (the briefing's Start, the countdown).
-	static RaceManager Race (int level)
+	// The race of pack/level, started (the briefing's Start, the countdown).
+	static RaceManager Race (int pack, int level)
 	{
-		Progress.levels.active_pack = 1;
+		Progress.levels.active_pack = (byte)pack;
 		Progress.levels.active_level = (byte)level;
-		Load ("1_" + level, 2);
+		Load (pack + "_" + level, 2);
 		Host.Tap ("Start");
 		Host.Frames (190);
 		return RaceManager.instance;
@@ -141,7 +141,7 @@ public class CarTests : GameTest, System.IDisposable
 	[Fact]
 	public void TouchButtonsTiltBoostAndFireByCharge ()
 	{
-		Car2DController car = Race (1).carController;
+		Car2DController car = Race (1, 1).carController;
 		var cm = Object.FindObjectOfType<ControllsMessenger> ();
 		var body = car.GetComponent<Rigidbody2D> ();
 		car.TurboModule.barrel.Value = 1.5f;
@@ -201,7 +201,7 @@ public class CarTests : GameTest, System.IDisposable
 	[Fact]
 	public void RivalsRaceAtTheirLevelsDifficulty ()
 	{
-		RaceManager race = Race (1);		// rivals "0_1,1_2": difficulty 0 and 1
+		RaceManager race = Race (1, 1);		// rivals "0_1,1_2": difficulty 0 and 1
 		Host.Frames (300);
 		foreach (int i in new[] { 1, 2 }) {
 			var rival = race.carTransforms [i].GetComponent<Car2DAIController> ();
@@ -213,13 +213,24 @@ public class CarTests : GameTest, System.IDisposable
 	[Fact]
 	public void RaceFinishedWithGhostsOnReplaysAsTheNextRacesGhost ()
 	{
-		Race (1);
+		Race (1, 1);
 		Host.Frames (900);
 		Assert.True (PlayerPrefs.HasKey ("1_1_0"));
 		Fresh ();
-		RaceManager race = Race (1);
+		RaceManager race = Race (1, 1);
 		Host.Frames (100);
 		Assert.True (race.ghost.position.x > 10);
 		Assert.Equal (race.car.position, race.ghost.position);
+	}
+
+	[Fact]
+	public void TournamentCarInitsItselfBeforeTheRace ()
+	{
+		Car2DController car = Race (5, 1).carController;
+		Host.Frames (60);
+		Assert.True (car.transform.position.x > 5);
+		car.HealthModule.Damage (1000);
+		Host.Frame ();
+		Assert.False (car.gameObject.activeSelf);
 	}
 }
