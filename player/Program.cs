@@ -50,6 +50,15 @@ public static class Program
 				if (!Host.Press (arg, w [0] == "down"))
 					Console.WriteLine ("(no \"" + arg + "\" to press)");
 				break;
+			case "trigger":
+				// what the physics engine would send: `trigger Finish Car` (the second object's collider enters the first)
+				string[] t = arg.Split (' ');
+				GameObject target = GameObject.Find (t [0]), other = GameObject.Find (t [1]);
+				if (target == null || other == null)
+					Console.WriteLine ("(no such objects)");
+				else
+					Host.SendMessage (target, "OnTriggerEnter2D", other.GetComponentInChildren<Collider2D> ());
+				break;
 			case "click":
 				string[] p = arg.Split (' ');
 				Host.Click (new Vector3 (float.Parse (p [0]), float.Parse (p [1])));
