@@ -39,7 +39,6 @@ public static class IronSourceEvents
 	public static void RaiseRewardedVideoAdRewarded(IronSourcePlacement placement) { onRewardedVideoAdRewardedEvent?.Invoke(placement); }
 	public static void RaiseRewardedVideoAdClosed() { onRewardedVideoAdClosedEvent?.Invoke(); }
 	public static void RaiseInterstitialAdClosed() { onInterstitialAdClosedEvent?.Invoke(); }
-	public static void RaiseRewardedVideoAvailabilityChanged(bool available) { onRewardedVideoAvailabilityChangedEvent?.Invoke(available); }
 }
 
 public class IronSourcePlacement

@@ -90,11 +90,6 @@ namespace UnityEngine
 			this.keys = keys;
 		}
 
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-
 		// linear between keys, flat outside them; with no keys the curve is y = t
 		public float Evaluate(float time)
 		{

@@ -10,9 +10,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName = "";
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor;
-		public static int targetFrameRate = -1;
-		public static string version = "1.0";
 
 		// PERSISTENT_DATA_PATH moves the save folder (PlayerPrefs' file lies there).
 		public static string persistentDataPath {

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector2 offset;
 
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
 	}
 
 	public class CircleCollider2D : Collider2D

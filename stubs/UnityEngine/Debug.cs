@@ -5,9 +5,7 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log (object message) { Host.Log (message?.ToString () ?? "Null"); }
-		public static void LogWarning (object message) { Host.Log ("Warning: " + message); }
 		public static void LogError (object message) { Host.Log ("Error: " + message); }
-		public static void LogFormat (string format, params object[] args) { Log (string.Format (format, args)); }
 		public static void DrawLine (Vector3 start, Vector3 end) { }
 		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
 	}

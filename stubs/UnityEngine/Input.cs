@@ -16,31 +16,26 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Dictionary<string, float> axes = new Dictionary<string, float> ();
-		static HashSet<KeyCode> held = new HashSet<KeyCode> (), down = new HashSet<KeyCode> (), up = new HashSet<KeyCode> ();
+		static HashSet<KeyCode> held = new HashSet<KeyCode> (), down = new HashSet<KeyCode> ();
 		public static Vector3 mousePosition;
 		public static bool multiTouchEnabled = true;
 
 		public static float GetAxis (string name) { return axes.TryGetValue (name, out float v) ? v : 0f; }
-		public static float GetAxisRaw (string name) { return GetAxis (name); }
 		public static bool GetKey (KeyCode key) { return held.Contains (key) || down.Contains (key); }
 		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
-		public static bool GetKeyUp (KeyCode key) { return up.Contains (key); }
 		public static bool GetMouseButtonDown (int button) { return down.Contains (KeyCode.Mouse0 + button); }
-		public static bool GetMouseButton (int button) { return GetKey (KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp (int button) { return up.Contains (KeyCode.Mouse0 + button); }
 
 		internal static void Press (KeyCode key) { down.Add (key); }
 		internal static void Hold (KeyCode key, bool d)
 		{
 			if (d && held.Add (key))
 				down.Add (key);
-			if (!d && held.Remove (key))
-				up.Add (key);
+			if (!d)
+				held.Remove (key);
 		}
 		internal static void EndFrame ()
 		{
 			down.Clear ();
-			up.Clear ();
 		}
 		internal static void Reset ()
 		{

@@ -111,11 +111,6 @@ namespace UnityEngine
 		}
 		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 		public static float Dot (Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-		public static float Angle (Quaternion a, Quaternion b)
-		{
-			float d = Math.Min (Math.Abs (Dot (a, b)), 1);
-			return (float)(Math.Acos (d) * 2 * Mathf.Rad2Deg);
-		}
 		public static Quaternion Slerp (Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01 (t);

@@ -64,10 +64,5 @@ namespace UnityEngine
 				return target;
 			return current + Sign(target - current) * maxDelta;
 		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Abs(b - a) < Max(0.000001f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
-		}
 	}
 }

@@ -53,7 +53,6 @@ namespace UnityEngine
 			if (obj != null)
 				Host.destroys.Add ((obj, Time.time + t));
 		}
-		public static void DestroyImmediate (Object obj) { Host.DestroyNow (obj); }
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
@@ -170,7 +169,6 @@ namespace UnityEngine
 			return Host.Live ().FirstOrDefault (g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
 		public static GameObject[] FindGameObjectsWithTag (string tag)
 		{
 			return Host.Live ().Where (g => g.tag == tag && g.activeInHierarchy).ToArray ();
@@ -289,7 +287,6 @@ namespace UnityEngine
 					Host.Call (this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -303,9 +300,7 @@ namespace UnityEngine
 		public void StopCoroutine (IEnumerator routine) { Host.routines.RemoveAll (r => r.owner == this && r.root == routine); }
 		public void StopCoroutine (Coroutine routine) { Host.routines.Remove (routine); }
 		public void StopCoroutine (string methodName) { Host.routines.RemoveAll (r => r.owner == this && r.method == methodName); }
-		public void StopAllCoroutines () { Host.routines.RemoveAll (r => r.owner == this); }
 		public void Invoke (string methodName, float time) { StartCoroutine (Host.Later (this, methodName, time)); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class ScriptableObject : Object

@@ -5,11 +5,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
-		public static void InitState(int seed)
-		{
-			rng = new System.Random(seed);
-		}
-
 		public static float value { get { return (float)rng.NextDouble(); } }
 
 		// max is excluded; an empty range gives min

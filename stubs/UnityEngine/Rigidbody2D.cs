@@ -14,8 +14,6 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float angularVelocity;
 		public bool simulated = true;
-		public bool isKinematic;
-		public float gravityScale = 1f;
 
 		public Vector2 position
 		{
@@ -35,19 +33,6 @@ namespace UnityEngine
 				velocity += force / mass;
 			else
 				velocity += force / mass * Time.fixedDeltaTime;
-		}
-
-		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
-		{
-			if (mode == ForceMode2D.Impulse)
-				angularVelocity += torque / mass;
-			else
-				angularVelocity += torque / mass * Time.fixedDeltaTime;
-		}
-
-		public void MovePosition(Vector2 position)
-		{
-			this.position = position;
 		}
 
 		void FixedUpdate()

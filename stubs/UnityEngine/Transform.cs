@@ -45,7 +45,6 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse (_parent.rotation) * value.Valid (); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -56,7 +55,6 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse (rotation) * (p - position), s = lossyScale;
 			return new Vector3 (s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
-		public void Translate (Vector3 v) { position += rotation * v; }
 		public void Rotate (float x, float y, float z) { localRotation = _localRotation * Quaternion.Euler (x, y, z); }
 		public void Rotate (Vector3 euler) { Rotate (euler.x, euler.y, euler.z); }
 
@@ -94,6 +92,5 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta = new Vector2 (100, 100);
 		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3 (value.x, value.y, localPosition.z); } }
 	}
 }

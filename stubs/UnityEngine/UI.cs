@@ -32,12 +32,10 @@ namespace UnityEngine.UI
 		}
 
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-		public bool interactable = true;
 	}
 
 	public class ScrollRect : Behaviour
 	{
 		public float horizontalNormalizedPosition;
-		public float verticalNormalizedPosition;
 	}
 }

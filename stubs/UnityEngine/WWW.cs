@@ -54,7 +54,6 @@ namespace UnityEngine
 			done = true;
 		}
 
-		public bool isDone { get { return done; } }
 
 		public override bool keepWaiting { get { return !done; } }
 
