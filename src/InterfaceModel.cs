@@ -173,5 +173,6 @@ public class InterfaceModel : MonoBehaviour
 		view.resultLabel.text = race.isFinished
 			? "Place " + race.position + "/" + race.totalCars + ", coins " + race.coins
 			: "Race lost";
+		Debug.Log("Result: " + view.resultLabel.text);
 	}
 }
