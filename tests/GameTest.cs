@@ -13,6 +13,8 @@ public abstract class GameTest : IDisposable
 	{
 		string dir = Path.Combine (Path.GetTempPath (), "game-tests-" + Guid.NewGuid ().ToString ("N"));
 		Environment.SetEnvironmentVariable ("PERSISTENT_DATA_PATH", dir);
+		// no request leaves the machine: the promo-config server answers from this empty folder (404)
+		Environment.SetEnvironmentVariable ("WWW_FOLDER", dir);
 		Fresh ();
 		Scenes.Install ();
 	}
