@@ -217,7 +217,7 @@ namespace UnityEngine
 		}
 		static bool Serialized (FieldInfo f)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || typeof (Delegate).IsAssignableFrom (f.FieldType))
+			if (f.IsStatic || f.IsInitOnly || f.IsDefined (typeof (NonSerializedAttribute)) || typeof (Delegate).IsAssignableFrom (f.FieldType))
 				return false;
 			if (!f.IsPublic && f.GetCustomAttribute<SerializeField> () == null)
 				return false;
@@ -244,7 +244,7 @@ namespace UnityEngine
 					n.Add (Copy (o, map));
 				return n;
 			}
-			if (t.IsSerializable || v is Events.UnityEventBase) {
+			if (t.IsDefined (typeof (SerializableAttribute), false) || v is Events.UnityEventBase) {
 				object n = Activator.CreateInstance (t, true);
 				for (Type b = t; b != null && b != typeof (object); b = b.BaseType)
 					foreach (FieldInfo f in b.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
