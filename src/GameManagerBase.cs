@@ -38,12 +38,7 @@ public class GameManagerBase : MonoBehaviour
 
 	IEnumerator LoadAfterPreloader()
 	{
-		float t = 1.5f;
-		while (t > 0)
-		{
-			yield return null;
-			t -= Time.unscaledDeltaTime;
-		}
+		yield return Utilities.WaitForRealSeconds(1.5f);
 		loading = null;
 		Application.LoadLevel(nextScene);
 	}

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class PromoTests : GameTest, IDisposable
+public class PromoTests : GameTest
 {
 	static readonly string Server = Path.GetFullPath (Path.Combine (AppContext.BaseDirectory, "../../../../stubs/promo-server"));
 
@@ -22,12 +22,6 @@ public class PromoTests : GameTest, IDisposable
 	public PromoTests ()
 	{
 		Environment.SetEnvironmentVariable ("WWW_FOLDER", Server);
-	}
-
-	public new void Dispose ()
-	{
-		Environment.SetEnvironmentVariable ("WWW_FOLDER", null);
-		base.Dispose ();
 	}
 
 	// The loader, in the start-up scene or alone.
