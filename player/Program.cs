@@ -63,6 +63,10 @@ public static class Program
 				string[] p = arg.Split (' ');
 				Host.Click (new Vector3 (float.Parse (p [0]), float.Parse (p [1])));
 				break;
+			case "pause":
+				// what the device sends when the game leaves (on) and comes back (off)
+				Host.Send ("OnApplicationPause", arg == "on");
+				break;
 			case "wait":
 				Host.Frames (int.Parse (arg) - 1);
 				break;

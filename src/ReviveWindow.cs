@@ -11,11 +11,20 @@ public class ReviveWindow : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 
+	/// <summary>
+	/// Revives only after a watched video; without one the window stays, for NoThanks.
+	/// </summary>
 	public void OnReviveClick()
 	{
-		gameObject.SetActive(false);
-		RaceManager.instance.TakeRevive = true;
-		RaceManager.instance.StartCoroutine(RaceManager.instance.show());
+		GameManager.instance.ShowSpilVideo(true, watched =>
+		{
+			if (watched)
+			{
+				gameObject.SetActive(false);
+				RaceManager.instance.TakeRevive = true;
+				RaceManager.instance.StartCoroutine(RaceManager.instance.show());
+			}
+		});
 	}
 
 	public void OnDeclineClick()

@@ -16,7 +16,7 @@ public class IronSource
 	public void loadInterstitial() { Log("loadInterstitial"); }
 	public bool isInterstitialReady() { return false; }
 	public void showInterstitial() { Log("showInterstitial"); }
-	public bool isRewardedVideoAvailable() { return false; }
+	public bool isRewardedVideoAvailable() { Log("isRewardedVideoAvailable: no"); return false; }
 	public void showRewardedVideo() { Log("showRewardedVideo"); }
 	public void loadBanner(IronSourceBannerSize size, IronSourceBannerPosition position) { Log("loadBanner " + position); }
 	public void destroyBanner() { Log("destroyBanner"); }

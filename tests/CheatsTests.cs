@@ -106,7 +106,7 @@ public class CheatsTests : GameTest
 	public void AdButtonsReachTheirStandIns ()
 	{
 		Cheat ("ShowFyber");
-		Assert.True (Logged ("AdvertWrapper.ShowSpilVideo Default"));
+		Assert.True (Logged ("IronSource.isRewardedVideoAvailable: no"));
 		Assert.True (Logged ("RateUs.ShowToastNotification No video"));
 		Cheat ("show adcolony");
 		Assert.True (Logged ("AdColonyWrapper.PlayAdVideo"));

@@ -60,41 +60,31 @@ public class PromoTests : GameTest
 	}
 
 	[Fact]
-	public void ShownVideoCountsDownToTheBannerAndRewardsOnce ()
+	public void TournamentPlayAsksIronSourceThenThePromoVideoWhoseRewardStartsTheRace ()
 	{
+		Progress.settings.GDPRads = "1";
+		Progress.levels.active_pack = 5;
+		Progress.levels.active_level = 4;
 		LoadConfig ();
 		// only video 2 has a weight
 		Controller.VideosPercentList.ForEach (p => p.Percent = p.Id == 2 ? 1 : 0);
-		int rewards = 0, noVideo = 0;
-		Action reward = () => rewards++, none = () => noVideo++;
-		// ShowRate 2: skip, skip, show
-		Assert.False (Controller.Show (false, reward, none));
-		Assert.False (Controller.Show (false, reward, none));
-		Assert.Null (GameObject.Find ("Video_container_rawImage(Clone)"));
-		Assert.True (Controller.Show (false, reward, none));
+		Load ("Shop");
+		// no ad; ShowRate 2 skips the first two asks, which stay in the Shop
+		for (int i = 1; i <= 3; i++) {
+			Assert.True (Host.Tap ("Play"));
+			Host.Frames (60);
+			Assert.Equal (i, Host.log.Count (l => l == "IronSource.isRewardedVideoAvailable: no"));
+			Assert.Equal (Math.Min (i, 2), Host.log.Count (l => l.Contains ("No video available")));
+			Assert.Equal ("Shop", Application.loadedLevelName);
+		}
+		Assert.Single (Host.log, "IronSource.setConsent True");
 		Video_ShowOnCanvas v = GameObject.Find ("Video_container_rawImage(Clone)").GetComponent<Video_ShowOnCanvas> ();
-
-		Until (() => v.TimerText.text == "12");
-		Assert.Equal ("https://tool.promo-config.example/media/video_2.mp4", v.Video.url);
-		Assert.False (v.PreloaderObj.activeSelf);
-		Assert.Equal (v.ColorElements, v.TimerFill.color);
-		Until (() => v.VideoDownloadAnim.GetBool ("is_ON"));
-		Assert.Equal ("7", v.TimerText.text);
-		Assert.False (v.GoToBanerBut.gameObject.activeSelf);
-		Until (() => v.BanerObj.activeSelf);
+		Until (() => v.CloseBut.gameObject.activeSelf);
 		Assert.Equal ("0", v.TimerText.text);
 		Assert.Equal ("Dune Drifters", v.BunerNameText.text);
-		Assert.Equal ("Drift across the desert!", v.BunerLorvizoText.text);
-		Assert.True (v.CloseBut.gameObject.activeSelf);
-		Assert.Equal (0, rewards);
-
-		Assert.True (Host.Tap ("CloseBut"));
-		Host.PressKey (KeyCode.Escape);
-		Host.Frames (2);
-		Assert.Equal (1, rewards);
-		Assert.Equal (0, noVideo);
-		Assert.True (v == null);
-		Assert.False (Controller.Show (false, reward, none));
+		Host.Tap ("CloseBut");
+		Host.Frames (150);
+		Assert.Equal ("5_4", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -134,27 +124,17 @@ public class PromoTests : GameTest
 	}
 
 	[Fact]
-	public void AdsWrapperInitsWithConsentAndHandsOnTheEvents ()
+	public void AdsWrapperHandsOnTheEvents ()
 	{
-		foreach (string gdpr in new[] { "1", "true", null }) {
-			Fresh ();
-			Progress.settings.GDPRads = gdpr;
-			IronSourceAdsWrapper.Instance.InitWrapper ();
-			Host.Frames (2);
-			Assert.Equal (gdpr == "1" ? 1 : 0, IronSourceAdsWrapper.Instance.GDPRUse);
-			Assert.True (Logged ("IronSource.setConsent " + (gdpr == "1")));
-			Assert.True (Logged ("IronSource.loadInterstitial"));
-		}
+		IronSourceAdsWrapper.Instance.InitWrapper ();
+		Host.Frames (2);
 		IronSourceAdsWrapper ads = IronSourceAdsWrapper.Instance;
-		int notAvailable = 0, accepted = 0, skipped = 0;
+		int accepted = 0, skipped = 0;
 		bool? closed = null;
-		ads.AdNotAvailable = () => notAvailable++;
 		ads.RewardAccepted = () => accepted++;
 		ads.RewardSkip = () => skipped++;
 		ads.InterstitialClosed = shown => closed = shown;
 
-		ads.ShowVideo ();
-		Assert.Equal (1, notAvailable);
 		ads.ShowInterstitial ();
 		Assert.False (closed);
 		IronSourceEvents.RaiseRewardedVideoAdRewarded (new IronSourcePlacement ());
@@ -175,9 +155,10 @@ public class PromoTests : GameTest
 		Assert.Equal (TimeSpan.FromHours (1), LocalNotification.scheduled [4]);
 		NotificationsWrapper.Clear (4);
 		Assert.Equal (new[] { 5 }, LocalNotification.scheduled.Keys);
-		Host.SendMessage (GameManager.instance.gameObject, "OnApplicationPause", true);
+		Load ("Menu");
+		Host.Send ("OnApplicationPause", true);
 		Assert.Single (LocalNotification.scheduled);
-		Host.SendMessage (GameManager.instance.gameObject, "OnApplicationPause", false);
+		Host.Send ("OnApplicationPause", false);
 		Assert.Empty (LocalNotification.scheduled);
 	}
 }

@@ -145,7 +145,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void DeathOffersReviveThatRestoresTheCarOrEndsTheRace ()
+	public void DeathOffersReviveWhichWithoutAVideoDoesNotReviveAndNoThanksEndsTheRace ()
 	{
 		Car2DController car = Race (1, 1).carController;
 		car.HealthModule.Damage (1000);
@@ -154,16 +154,12 @@ public class RaceTests : GameTest
 		Assert.True (View.ReviveForUi.gameObject.activeSelf);
 		Host.Tap ("Revive");
 		Host.Frames (2);
-		Assert.True (car.gameObject.activeSelf);
-		Assert.Equal (car.maxHp, car.HealthModule.Value);
-		car.HealthModule.Damage (1000);		// the revive is used up
-		Host.Frames (130);
-		Assert.False (View.ReviveForUi.gameObject.activeSelf);
-		Assert.Equal ("Race lost", View.resultLabel.text);
-
-		Race (1, 1).carController.HealthModule.Damage (1000);
+		Assert.True (Logged ("No video available"));
+		Assert.False (car.gameObject.activeSelf);
+		Assert.True (View.ReviveForUi.gameObject.activeSelf);
 		Host.Tap ("NoThanks");
 		Host.Frames (130);
+		Assert.False (View.ReviveForUi.gameObject.activeSelf);
 		Assert.Equal ("Race lost", View.resultLabel.text);
 		Assert.False (Progress.levels.Pack (1).Level (1).isComplete);
 	}

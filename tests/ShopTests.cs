@@ -137,7 +137,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void PlayWithoutFuelOpensFuelPanelAndPack5WithoutVideoStartsNothing ()
+	public void PlayWithoutFuelOpensFuelPanel ()
 	{
 		Progress.game.fuel = 0;
 		Load ("Shop");
@@ -146,16 +146,6 @@ public class ShopTests : GameTest
 		Assert.True (Logged ("Audio: no_oil_to_start"));
 		Host.Frames (150);
 		Assert.Equal ("Shop", Application.loadedLevelName);
-
-		Progress.game.fuel = 1;
-		Progress.levels.active_pack = 5;
-		Load ("Shop");
-		Tap ("Play");
-		Assert.True (Logged ("AdvertWrapper.ShowSpilVideo"));
-		Assert.True (Logged ("No video available"));
-		Host.Frames (150);
-		Assert.Equal ("Shop", Application.loadedLevelName);
-		Assert.Equal (1, Progress.game.fuel);
 	}
 
 	[Fact]

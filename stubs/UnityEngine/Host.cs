@@ -140,13 +140,14 @@ namespace UnityEngine
 					Call (c, method, args);
 		}
 
-		static void Send (string method)
+		// A message to every active component, as the engine sends Update, or the device OnApplicationPause.
+		public static void Send (string method, params object[] args)
 		{
 			foreach (GameObject go in Live ())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToList ())
 						if (c.awoken && !c.destroyed && (!(c is Behaviour b) || b.enabled) && go.activeInHierarchy)
-							Call (c, method);
+							Call (c, method, args);
 		}
 
 		static void RunStarts ()
