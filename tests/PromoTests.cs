@@ -124,10 +124,12 @@ public class PromoTests : GameTest
 	}
 
 	[Fact]
-	public void AdsWrapperHandsOnTheEvents ()
+	public void AdsWrapperWithoutConsentHandsOnTheEvents ()
 	{
+		Progress.settings.GDPRads = "true";		// only "1" is consent
 		IronSourceAdsWrapper.Instance.InitWrapper ();
 		Host.Frames (2);
+		Assert.True (Logged ("IronSource.setConsent False"));
 		IronSourceAdsWrapper ads = IronSourceAdsWrapper.Instance;
 		int accepted = 0, skipped = 0;
 		bool? closed = null;
