@@ -10,13 +10,14 @@ public static partial class Scenes
 		GameObject coins = Panel ("CoinsPanel", canvas), fuel = Panel ("FuelPanel", canvas);
 		Btn ("CoinsClose", coins.transform, () => coins.SetActive (false));
 		Btn ("FuelClose", fuel.transform, () => fuel.SetActive (false));
-		// The coins panel is the shop window the back key closes.
-		Go ("ShopWindow", canvas, ui: true).Add<ShopWindowView> (w => w.MainPanel = coins);
+		// The shop window the back key closes: the coins or fuel panel, whichever was opened last.
+		var window = Go ("ShopWindow", canvas, ui: true).Add<ShopWindowView> (w => w.MainPanel = coins);
 		GameObject earn = Panel ("EarnStarsWindow", canvas);
 		var shop = Go ("UIShopView").Add<UIShopView> (v => {
 			v.TutorialGO = Panel ("Tutorial", canvas);
 			v.CoinsPanel = coins;
 			v.FuelPanel = fuel;
+			v.ShopWindow = window;
 			v.EarnStarsWindow = earn;
 			v.CoinsText = Label ("Coins", canvas);
 			v.StarsText = Label ("Stars", canvas);

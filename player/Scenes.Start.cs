@@ -12,11 +12,17 @@ public static partial class Scenes
 		GameObject fade = Go ("Fade", canvas.transform, ui: true);
 		fade.Add<Animator> ();
 		Image image = Go ("FadeImage", fade.transform, ui: true).Add<Image> (i => i.color = Color.clear);
-		Go ("MainPreloaderScript").Add<MainPreloaderScript> (s => s.image = image);
+		var script = Go ("MainPreloaderScript").Add<MainPreloaderScript> (s => s.image = image);
+		Btn ("LoginFB", canvas.transform, script.LoginFB);
 	}
 
+	// Stands in for the comic: its Continue starts the race tutorial on the first level.
 	static void Comix ()
 	{
+		Btn ("Continue", Go ("Canvas", ui: true).transform, () => {
+			TutorialInterface.isTutorial = true;
+			GameManager.instance.LoadLevel ("1_1");
+		});
 	}
 
 	static void Menu ()

@@ -33,9 +33,14 @@ public class RaceManagerBase : MonoBehaviour
 		isRacing = true;
 	}
 
+	// Finishing the race tutorial marks it done (saved with the Finish state): the next start
+	// goes to Locations.
 	public virtual void OnFinish()
 	{
 		isRacing = false;
+		if (TutorialInterface.isTutorial)
+			ProgressManager.instance.tutorial.p_tutorRace = 1;
+		TutorialInterface.isTutorial = false;
 	}
 
 	public virtual void OnLose()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The coins shop window.
+/// The shop window the back key closes (the coins or the fuel panel, set by UIShopView).
 /// </summary>
 public class ShopWindowView : MonoBehaviour
 {

@@ -9,6 +9,7 @@ public class UIShopView : UIShopModel
 {
 	public GameObject TutorialGO;
 	public GameObject CoinsPanel, FuelPanel, EarnStarsWindow;
+	public ShopWindowView ShopWindow;
 	public Text CoinsText, StarsText, CarNameText, EarnStarsText;
 
 	public override void InitView()
@@ -20,11 +21,13 @@ public class UIShopView : UIShopModel
 	}
 
 	/// <summary>
-	/// true opens the coins panel, false the fuel panel.
+	/// true opens the coins panel, false the fuel panel; the one open is the shop window the back
+	/// key closes.
 	/// </summary>
 	public override void ShowCoinsPanel(bool isCoins = false)
 	{
-		(isCoins ? CoinsPanel : FuelPanel).SetActive(true);
+		ShopWindow.MainPanel = isCoins ? CoinsPanel : FuelPanel;
+		ShopWindow.MainPanel.SetActive(true);
 	}
 
 	public override void ShowEarnStarsWindow(int stars)

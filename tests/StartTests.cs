@@ -26,15 +26,22 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void StartUpFadesIntoComixOrAfterTheTutorialRaceIntoLocations ()
+	public void ANewPlayerGoesFromComixThroughTheTutorialRaceAndTheNextStartToLocations ()
 	{
 		Load ("MainPreloader", 50);
 		Assert.InRange (GameObject.Find ("FadeImage").GetComponent<Image> ().color.a, 0.4f, 0.6f);
 		Host.Frames (55);
 		Assert.Equal ("Comix", Application.loadedLevelName);
+		Host.Tap ("Continue");
+		Host.Frames (100);
+		Assert.Equal ("1_1", Application.loadedLevelName);
+		Assert.True (TutorialInterface.isTutorial);
+		Host.Tap ("Start");
+		Host.Frames (1200);
+		Assert.True (Logged ("Result: Place"));
+		Assert.False (TutorialInterface.isTutorial);
 
 		Fresh ();
-		Progress.tutorial.p_tutorRace = 1;
 		Load ("MainPreloader", 105);
 		Assert.Equal ("Preloader", Application.loadedLevelName);
 		Assert.True (Audio.IsSoundPlaying ("car_gas"));
@@ -232,17 +239,17 @@ public class StartTests : GameTest
 		Assert.Equal ("Preloader", Application.loadedLevelName);
 		Assert.Equal ("Locations", Gm.nextScene);
 
-		// Shop: the fortune wheel, the coins window, the tutorial (seen for good), then CarSelect.
+		// Shop with an empty tank: the fortune wheel, the fuel window Play opened, the tutorial
+		// (seen for good), then CarSelect.
+		Progress.game.fuel = 0;
+		Load ("Shop", 2);
 		var fortune = new GameObject ("Fortune").AddComponent<Fortune> ();
 		fortune.btnClose = fortune.gameObject.AddComponent<Button> ();
-		var coins = new GameObject ("Coins").AddComponent<ShopWindowView> ();
-		coins.MainPanel = new GameObject ("MainPanel");
-		Shop ();
-		Host.Frame ();
+		Host.Tap ("Play");
 		Esc ();
 		Assert.False (Active ("Fortune"));
 		Esc ();
-		Assert.False (Active ("MainPanel"));
+		Assert.False (Active ("FuelPanel"));
 		Esc ();
 		Assert.False (Active ("Tutorial"));
 		Assert.Equal (1, Progress.tutorial.p_tutorShop);
