@@ -3,6 +3,7 @@
 // lines from standard input (see README.md), printing the log and each scene load.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -63,6 +64,13 @@ public static class Program
 				string[] p = arg.Split (' ');
 				Host.Click (new Vector3 (float.Parse (p [0]), float.Parse (p [1])));
 				break;
+			case "look":
+				// what the screen shows now (no frame runs): the active UI texts, then what OnGUI drew last frame
+				foreach (Text text in GameObject.FindObjectsOfType<Text> ())
+					Console.WriteLine ((text.transform.parent != null ? text.transform.parent.name + "/" : "") + text.name + ": " + text.text);
+				foreach (string label in GUI.labels)
+					Console.WriteLine ("GUI: " + label);
+				continue;
 			case "wait":
 				Host.Frames (int.Parse (arg) - 1);
 				break;
