@@ -28,8 +28,7 @@ public static partial class Scenes
 		car.Add<AIControllerExample> (c => c.TurboModule.barrel.Value = 50);
 	}
 
-	// A car of the kit: hull (collider) and wheels on the "Car" layer, turbo and jump (no
-	// rockets: they fly only in a race).
+	// A car of the kit: hull (collider) and wheels on the "Car" layer, turbo, jump and rockets.
 	static GameObject ExampleCar (string name, bool writeGhost)
 	{
 		GameObject car = Car (name);
@@ -41,6 +40,7 @@ public static partial class Scenes
 			c.JumpModule.barrel.Value = 10;
 			c.JumpModule.direction = Vector2.up;
 			c.JumpModule.power = 300;
+			c.WeaponModule.barrel.Value = 5;
 		});
 		foreach (Transform part in car.transform)
 			part.gameObject.layer = car.layer;

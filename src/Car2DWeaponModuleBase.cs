@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Rockets: Fire spends one from the barrel and hands a "Rocket" to the Pool, which steers it at
-/// Target; a rocket that reaches its rival deals damage and bursts.
+/// Target; a rocket that reaches its rival deals damage and bursts. Outside a race (no Pool in the
+/// scene) the module flies its own rockets the way the Pool does.
 /// </summary>
 [System.Serializable]
 public class Car2DWeaponModuleBase : Car2DModuleBase
@@ -12,6 +13,7 @@ public class Car2DWeaponModuleBase : Car2DModuleBase
 	public float damage = 50f;
 
 	List<Pool.FlyingRocket> flying = new List<Pool.FlyingRocket>();
+	Pool pool;
 
 	public void Init(Transform car)
 	{
@@ -44,7 +46,9 @@ public class Car2DWeaponModuleBase : Car2DModuleBase
 		GameObject rocket = Object.Instantiate(Resources.Load<GameObject>("Rocket"), car.transform.position + Vector3.right * 2, Quaternion.identity);
 		rocket.SetActive(true);
 		Pool.FlyingRocket flyingRocket = new Pool.FlyingRocket(rocket.transform, Target, 5f, 20f);
-		Pool.instance.rockets.Add(flyingRocket);
+		pool = Object.FindObjectOfType<Pool>();
+		if (pool != null)
+			Pool.instance.rockets.Add(flyingRocket);
 		flying.Add(flyingRocket);
 	}
 
@@ -61,15 +65,42 @@ public class Car2DWeaponModuleBase : Car2DModuleBase
 		for (int i = flying.Count - 1; i >= 0; i--)
 		{
 			Pool.FlyingRocket rocket = flying[i];
+			if (pool == null && rocket.transform.gameObject.activeSelf)
+				Fly(rocket);
 			if (!rocket.transform.gameObject.activeSelf)
 				flying.RemoveAt(i);
 			else if (rocket.transformTarget != null && Vector3.Distance(rocket.transform.position, rocket.transformTarget.position) < 1.5f)
 			{
 				rocket.transformTarget.GetComponent<Car2DAIController>().HealthModule.Damage(damage);
-				// The Pool bursts it on its next check.
+				// The Pool (or Fly) bursts it on its next check.
 				rocket.lifeTime = 0;
-				flying.RemoveAt(i);
+				rocket.transformTarget = null;
 			}
 		}
+	}
+
+	/// <summary>
+	/// One step of a rocket of the module's own, as Pool's RocketChecker and RocketsUpdate do it:
+	/// it turns toward Target (with none, it keeps its heading), speeds up as its life runs out, and
+	/// bursts at its end.
+	/// </summary>
+	void Fly(Pool.FlyingRocket rocket)
+	{
+		rocket.lifeTime -= Time.fixedDeltaTime;
+		if (rocket.lifeTime <= 0)
+		{
+			Audio.Play("car_explosion");
+			Object.Instantiate(Resources.Load<GameObject>(Pool.name(Pool.Explosion.exp1)), rocket.transform.position, Quaternion.identity);
+			rocket.transform.gameObject.SetActive(false);
+			return;
+		}
+		rocket.transformTarget = Target;
+		if (rocket.transformTarget != null)
+		{
+			Vector3 toTarget = rocket.transformTarget.position - rocket.transform.position;
+			rocket.root = Quaternion.Slerp(rocket.root, Quaternion.AngleAxis(Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg, Vector3.forward), Time.fixedDeltaTime * rocket.angularSpeed);
+			rocket.transform.rotation = rocket.root;
+		}
+		rocket.transform.position += rocket.transform.right * rocket.speed * Time.fixedDeltaTime * (2f / rocket.lifeTime);
 	}
 }

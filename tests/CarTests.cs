@@ -10,12 +10,6 @@ public class CarTests : GameTest, System.IDisposable
 		Host.SendMessage (GameObject.Find (at), "OnTriggerEnter2D", Find<Collider2D> (car));
 	}
 
-	// A Pool that holds the fired rockets; disabled, as steering them needs a race.
-	static Pool RocketPool ()
-	{
-		return new GameObject ("Pool").Add<Pool> (p => p.enabled = false);
-	}
-
 	public new void Dispose ()
 	{
 		base.Dispose ();
@@ -60,13 +54,24 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Frames (10);
 		Assert.Equal (10 - car.JumpModule.cost / 60, car.JumpModule.barrel.Value, 3);
 		Assert.True (body.velocity.y > 4);
+	}
 
-		Pool pool = RocketPool ();
-		car.WeaponModule.barrel.Value = 1;
+	[Fact]
+	public void ExampleCarsRocketFliesAheadAndBurstsAtTheEndOfItsLife ()
+	{
+		Load ("CarExample", 2);
 		Host.PressKey (KeyCode.X);
 		Host.Frame ();
-		Assert.Equal (0, car.WeaponModule.barrel.Value);
-		Assert.Single (pool.rockets);
+		Assert.Equal (4, Find<Car2DControllerExample> ("Car").WeaponModule.barrel.Value);
+		Transform rocket = GameObject.Find ("Rocket(Clone)").transform;
+		Vector3 start = rocket.position;
+		Host.Frames (60);
+		Assert.True (rocket.position.x > start.x + 20);
+		Assert.Equal (start.y, rocket.position.y, 3);
+		Host.Frames (70);
+		Assert.False (rocket.gameObject.activeSelf);
+		Assert.True (GameObject.Find ("CarExplodion(Clone)").activeSelf);
+		Assert.True (Audio.IsSoundPlaying ("car_explosion"));
 	}
 
 	[Fact]
