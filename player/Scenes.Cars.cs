@@ -27,6 +27,7 @@ public static partial class Scenes
 	static GameObject Prefab_Car_Player (int n)
 	{
 		GameObject car = Car ("Car_Player_" + n);
+		car.tag = "CarMain";
 		car.Add<Car2DController> (c => {
 			c.carIndex = n;
 			c.maxHp = 100 + 25 * n;

@@ -22,7 +22,8 @@ public static partial class Scenes
 			if (i == 0)
 				hill.Add<EdgeCollider2D> ();
 		}
-		Boosts.enBoost[] types = { Boosts.enBoost.Coin, Boosts.enBoost.Nitro, Boosts.enBoost.Rocket, Boosts.enBoost.Health, Boosts.enBoost.Coin, Boosts.enBoost.Coin };
+		Boosts.enBoost[] types = { Boosts.enBoost.Coin, Boosts.enBoost.Nitro, Boosts.enBoost.Rocket, Boosts.enBoost.Health, Boosts.enBoost.Coin, Boosts.enBoost.Coin,
+			Boosts.enBoost.Rocket, Boosts.enBoost.Coin, Boosts.enBoost.Rocket, Boosts.enBoost.Coin, Boosts.enBoost.Nitro, Boosts.enBoost.Coin };
 		for (int i = 0; i < types.Length; i++) {
 			GameObject boost = Go (types [i] + "Boost" + i);
 			boost.transform.position = new Vector3 (15 + 15 * i, 3);
@@ -41,7 +42,7 @@ public static partial class Scenes
 		mine.Add<BoxCollider2D> (c => c.isTrigger = true);
 		mine.Add<Explosion> (e => e.ParticleObj = Go ("Blast", mine.transform));
 		GameObject debris = Go ("Debris");
-		debris.transform.position = new Vector3 (20, 1);
+		debris.transform.position = new Vector3 (5, 1);
 		Go ("Shard", debris.transform).Add<SpriteRenderer> ();
 		debris.Add<DisableOnInvisible> ();
 		Go ("EasterEgg").Add<EventGameObjectOff> ();

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Drives the hull toward speed times the Move direction and rolls the wheels with it. Move
-/// holds until the next call; Break holds the car still, set before Init or after.
+/// holds until the next call; Break holds the car where it is along the track (it may still fall),
+/// set before Init or after.
 /// </summary>
 [System.Serializable]
 public class Car2DEngineModuleBase : Car2DModuleBase
@@ -45,7 +46,7 @@ public class Car2DEngineModuleBase : Car2DModuleBase
 	protected override void Step()
 	{
 		if (brake)
-			body.velocity = Vector2.zero;
+			body.velocity = new Vector2(0, body.velocity.y);
 		else
 			body.AddForce(new Vector2((move * speed - body.velocity.x) * acceleration * body.mass, 0));
 		foreach (Rigidbody2D wheel in wheels)

@@ -105,8 +105,8 @@ public class InterfaceModel : MonoBehaviour
 
 	/// <summary>
 	/// Credits a finished race: the level complete, its star when the mission is met, its cup for
-	/// first place, the coins, the next level opened on a first completion; then saves. A lost
-	/// race (death, or a Time mission run out) credits nothing.
+	/// first place, the coins, the next level opened on a first completion (the tournament's own next
+	/// level in pack 5); then saves. A lost race (death, or a Time mission run out) credits nothing.
 	/// </summary>
 	public void CalculateResult()
 	{
@@ -123,9 +123,14 @@ public class InterfaceModel : MonoBehaviour
 			level.isMissionWin = true;
 		if (race.position == 1)
 			level.isFirstPlace = true;
+		// A first place in the tournament (pack 5) wins it (GalleryCanvasView's Defender preview).
+		if (race.position == 1 && progress.levels.active_pack == 5)
+			PlayerPrefs.SetInt("TournamentWon", 1);
 		progress.game.currency += race.coins;
-		if (firstTime)
+		if (firstTime && progress.levels.active_pack != 5)
 			progress.OpenNextLevel();
+		else if (firstTime && progress.levels.active_level < 12)
+			progress.levels.Pack().Level(progress.levels.active_level + 1).isOpen = true;
 		ProgressManager.SaveAll();
 	}
 

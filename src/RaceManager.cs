@@ -755,6 +755,8 @@ public class RaceManager : RaceManagerBase
     public void OnAIDie(Transform t)
     {
         carTransforms.Remove(t);
+        position = PlaceOf(car);
+        OnPositionProgressUpdate();
     }
 
     public void OnTimeAdd(float seconds)

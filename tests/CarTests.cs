@@ -55,11 +55,14 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Frames (5);
 		Assert.Equal (turbo, car.TurboModule.barrel.Value, 3);
 
-		// Held for ten frames, Space jumps once.
+		// Held for ten frames, Space jumps once; the car comes back down.
 		Host.HoldKey (KeyCode.Space, true);
 		Host.Frames (10);
 		Assert.Equal (10 - car.JumpModule.cost / 60, car.JumpModule.barrel.Value, 3);
-		Assert.True (body.velocity.y > 4);
+		Assert.True (car.transform.position.y > 0.5f);
+		Host.Frames (60);
+		Assert.Equal (0, car.transform.position.y);
+		Assert.Equal (new Vector3 (1, -0.5f), car.transform.Find ("WheelFront").localPosition);	// the wheel moves with it
 
 		Pool pool = RocketPool ();
 		car.WeaponModule.barrel.Value = 1;

@@ -90,12 +90,11 @@ public class CheatsTests : GameTest
 
 		Progress.levels.active_pack = 3;
 		Progress.levels.active_level = 4;
-		GameObject car = Scenes.Go ("Car", tag: "CarMain");
-		Scenes.Go ("End", tag: "Finish").transform.position = new Vector3 (500, 10, 0);
+		Load ("3_4", 2);
 		Cheat ("Race Finish");
 		var level = Progress.levels.Pack (3).Level (4);
 		Assert.True (level.isOpen && level.isComplete && level.isFirstPlace && level.isMissionWin);
-		Assert.Equal (new Vector3 (500, 12, 0), car.transform.position);
+		Assert.Equal (200, RaceManager.instance.car.position.x);	// dropped onto the race's finish
 
 		LocalNotification.scheduled.Clear ();
 		Cheat ("Local Notification in 10sec");

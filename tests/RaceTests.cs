@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using SerializableClasses;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RaceTests : GameTest
@@ -27,6 +28,18 @@ public class RaceTests : GameTest
 		Host.SendMessage (go, "OnTriggerEnter2D", RaceManager.instance.car.GetComponentInChildren<Collider2D> ());
 	}
 
+	// Runs frames, the player's car taking the pickups of a type it passes and firing every 20.
+	static void Drive (int frames, Boosts.enBoost type)
+	{
+		for (int i = 0; i < frames; i++) {
+			foreach (Boosts b in UnityEngine.Object.FindObjectsOfType<Boosts> ())
+				if (b.type == type && b.transform.position.x < RaceManager.instance.car.position.x)
+					Touch (b.gameObject);
+			Host.Press ("Rocket", i % 20 == 0);
+			Host.Frame ();
+		}
+	}
+
 	static void Hold (string button, int frames)
 	{
 		Host.Press (button, true);
@@ -44,7 +57,7 @@ public class RaceTests : GameTest
 		Assert.Equal (LevelData.Mission.Kills, race.levelData.mission);
 		Assert.Equal ("Car_Player_4(Clone)", race.car.name);
 		Assert.Equal ("Car_Enemy_2_2(Clone)", boss.name);
-		Assert.Equal (new Vector3 (10, 100), boss.position);
+		Assert.Equal (10, boss.position.x);		// dropped from 100 units above the start
 		Assert.False (race.ghost.gameObject.activeSelf);
 		Assert.Equal (2, View.FORNUMBER.transform.childCount);
 		Assert.Equal ("2/2", View.placeLabel.text);
@@ -52,7 +65,7 @@ public class RaceTests : GameTest
 		Assert.Null (GameObject.Find ("CoinBoost5"));	// far from the camera
 		Host.Frames (120);
 		Assert.Equal (GameManager.gameState.ToDoList, GameManager.instance.currentState);
-		Assert.Equal (new Vector3 (0, 3), race.car.position);
+		Assert.Equal (new Vector3 (0, 0), race.car.position);	// fallen onto the ground
 
 		Host.Tap ("Start");
 		Host.Frame ();
@@ -65,7 +78,7 @@ public class RaceTests : GameTest
 		Assert.Equal (GameManager.gameState.Race, GameManager.instance.currentState);
 		Assert.True (race.ghost.gameObject.activeSelf);
 		Host.Frames (180);
-		Assert.True (race.car.position.x > 30 && boss.position.x > 40);
+		Assert.True (race.car.position.x > 30 && boss.position.x > 40 && boss.position.y == 0);
 		Assert.Equal (race.car.position.x, Camera.main.transform.position.x);
 		Assert.Equal (race.car.position.x / 2, GameObject.Find ("Parallax_2").transform.position.x, 2);
 		Assert.NotNull (GameObject.Find ("CoinBoost5"));
@@ -93,16 +106,19 @@ public class RaceTests : GameTest
 		Assert.Equal (1, race.flipsCount);
 		Assert.Equal ("Flip", View.bonusMessageLabel.text);
 		Assert.Equal (60, car.TurboModule.barrel.Value);
+		Text label = GameObject.Find ("LabelPool").GetComponentInChildren<Text> ();
+		Assert.Equal ("+20", label.text);
+		Host.Frames (60);
+		Assert.False (label.gameObject.activeSelf);
 		Assert.Equal (3, race.position);
 		Hold ("Turbo", 120);
 		Assert.Equal (2, race.position);
 		Assert.Equal ("2/3", View.placeLabel.text);
 
-		race.carTransforms [2].GetComponent<Car2DAIController> ().HealthModule.Damage (1000);
-		Host.Frame ();
+		race.carTransforms [1].GetComponent<Car2DAIController> ().HealthModule.Damage (1000);	// the one behind
 		Assert.Equal (1, race.enemiesKilled);
 		Assert.Equal ("Kill", View.bonusMessageLabel.text);
-		Assert.Equal ("1/2", View.placeLabel.text);
+		Assert.Equal ("2/2", View.placeLabel.text);
 	}
 
 	[Fact]
@@ -112,9 +128,10 @@ public class RaceTests : GameTest
 		Progress.settings.chalengesStart = Progress.settings.StartDailt = Progress.settings.StartMissionsKils = true;
 		RaceManager race = Race (1, 2);
 		Touch (GameObject.Find ("CoinBoost0"));
-		foreach (Transform rival in race.carTransforms.Skip (1).ToList ())
-			rival.GetComponent<Car2DAIController> ().HealthModule.Damage (1000);
-		Host.Frames (1000);
+		Drive (310, Boosts.enBoost.Rocket);		// two rockets at x = 45 kill the nearer rival
+		Assert.Equal (1, race.enemiesKilled);
+		Assert.Equal ("2/2", View.placeLabel.text);
+		Drive (700, Boosts.enBoost.Rocket);
 		Assert.True (View.ResultWindow.activeSelf);
 		Assert.Equal ("Place 1/1, coins 5", View.resultLabel.text);
 
@@ -128,20 +145,42 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void TimeMissionClockRunsOutLosingTheRaceAndCreditingNothing ()
+	public void TournamentFinishOpensItsOwnNextLevelAndAFirstPlaceWinsIt ()
 	{
-		RaceManager race = Race (1, 4);
-		race.OnTimeAdd (10);
-		Assert.Equal ("100", View.missionLabel.text);
-		race.totalTime = 0.5f;
-		Host.Frames (40);
-		Assert.Equal (GameManager.gameState.Finish, GameManager.instance.currentState);
-		Assert.True (Logged ("RaceManager.OnLose"));
-		Host.Frames (130);
-		Assert.Equal ("Race lost", View.resultLabel.text);
+		foreach (Transform rival in Race (5, 1).carTransforms.Skip (1).ToList ())
+			rival.GetComponent<Car2DAIController> ().HealthModule.Damage (1000);
+		Host.Frames (900);
 		Fresh ();
+		Assert.True (Progress.levels.Pack (5).Level (2).isOpen);
+		Assert.False (Progress.levels.Pack (1).Level (2).isOpen);
+		Assert.True (PlayerPrefs.HasKey ("TournamentWon"));
+	}
+
+	[Fact]
+	public void TimeMissionIsLostWithoutTurboAndWonWithNitro ()
+	{
+		Race (1, 4);
+		Assert.Equal ("13", View.missionLabel.text);
+		Host.Frames (900);			// the 200 units take 13.7 s
+		Assert.True (Logged ("RaceManager.OnLose"));
+		Assert.Equal ("Race lost", View.resultLabel.text);
 		Assert.False (Progress.levels.Pack (1).Level (4).isComplete);
-		Assert.Equal (0, Progress.game.currency);
+
+		Race (1, 4);
+		Touch (GameObject.Find ("NitroBoost1"));
+		Hold ("Turbo", 120);
+		Host.Frames (800);
+		Assert.StartsWith ("Place", View.resultLabel.text);
+		Assert.True (Progress.levels.Pack (1).Level (4).isMissionWin);
+	}
+
+	[Fact]
+	public void CoinsMissionIsWonByTheTracksCoins ()
+	{
+		Race (1, 1);
+		Drive (1000, Boosts.enBoost.Coin);
+		Assert.Equal ("Place 3/3, coins 30", View.resultLabel.text);
+		Assert.True (Progress.levels.Pack (1).Level (1).isMissionWin);
 	}
 
 	[Fact]
@@ -232,7 +271,7 @@ public class RaceTests : GameTest
 		Assert.False (egg.activeSelf);
 
 		Assert.True (debris.activeSelf);
-		debris.GetComponentInChildren<Renderer> ().isVisible = false;
+		RaceManager.instance.car.position = new Vector3 (20, 0);	// the camera passes it
 		Host.Frames (4);
 		Assert.False (debris.activeSelf);
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Rigidbody2D: holds mass, velocity and forces and moves its object by its
-// velocity each fixed step; no collisions, no gravity.
+// velocity each fixed step, with gravity down to a flat ground at y = 0 where it rests; no
+// collisions. A body under another (a wheel under its car) only turns: it moves with that body.
 namespace UnityEngine
 {
 	public enum ForceMode2D
@@ -40,8 +41,17 @@ namespace UnityEngine
 			if (!simulated)
 				return;
 			float dt = Time.fixedDeltaTime;
-			transform.position += (Vector3)(velocity * dt);
 			transform.Rotate(0f, 0f, angularVelocity * dt);
+			if (transform.parent != null && transform.root.GetComponent<Rigidbody2D>() != null)
+				return;
+			velocity.y -= 9.81f * dt;
+			Vector3 p = transform.position + (Vector3)(velocity * dt);
+			if (p.y <= 0)
+			{
+				p.y = 0;
+				velocity.y = 0;
+			}
+			transform.position = p;
 		}
 	}
 }
