@@ -26,7 +26,7 @@ public static partial class Scenes
 			Boosts.enBoost.Rocket, Boosts.enBoost.Coin, Boosts.enBoost.Rocket, Boosts.enBoost.Coin, Boosts.enBoost.Nitro, Boosts.enBoost.Coin };
 		for (int i = 0; i < types.Length; i++) {
 			GameObject boost = Go (types [i] + "Boost" + i);
-			boost.transform.position = new Vector3 (15 + 15 * i, 3);
+			boost.transform.position = new Vector3 (15 + 15 * i, 1);
 			boost.Add<Boosts> (b => {
 				b.type = types [i];
 				b.cost = types [i] == Boosts.enBoost.Coin ? 5 : types [i] == Boosts.enBoost.Rocket ? 2 : 40;
