@@ -24,6 +24,9 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset ();
 		typeof (ProgressBase<ProgressManager>).GetField ("p_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue (null, null);
+		// the ad SDK's events outlive the wrappers a test made
+		foreach (var e in typeof (IronSourceEvents).GetFields (System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+			e.SetValue (null, null);
 	}
 
 	protected static ProgressManager Progress { get { return ProgressManager.instance; } }
