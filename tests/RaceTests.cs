@@ -184,7 +184,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void DeathOffersReviveWhichWithoutAVideoDoesNotReviveAndNoThanksEndsTheRace ()
+	public void DeathOffersReviveAfterAWatchedVideoOrEndsTheRace ()
 	{
 		Car2DController car = Race (1, 1).carController;
 		car.HealthModule.Damage (1000);
@@ -196,6 +196,18 @@ public class RaceTests : GameTest
 		Assert.True (Logged ("No video available"));
 		Assert.False (car.gameObject.activeSelf);
 		Assert.True (View.ReviveForUi.gameObject.activeSelf);
+		IronSourceEvents.RaiseRewardedVideoAdRewarded (new IronSourcePlacement ());	// the network's video, watched late
+		Host.Frames (2);
+		Assert.True (car.gameObject.activeSelf);
+		Assert.Equal (car.maxHp, car.HealthModule.Value);
+		Assert.False (View.ReviveForUi.gameObject.activeSelf);
+		car.HealthModule.Damage (1000);		// the revive is used up
+		Host.Frames (130);
+		Assert.False (View.ReviveForUi.gameObject.activeSelf);
+		Assert.Equal ("Race lost", View.resultLabel.text);
+
+		Race (1, 1).carController.HealthModule.Damage (1000);
+		Host.Frame ();
 		Host.Tap ("NoThanks");
 		Host.Frames (130);
 		Assert.False (View.ReviveForUi.gameObject.activeSelf);
