@@ -60,6 +60,16 @@ public static class Program
 				else
 					Host.SendMessage (target, "OnTriggerEnter2D", other.GetComponentInChildren<Collider2D> ());
 				break;
+			case "collide":
+				// what the physics engine would send when an object hits something: `collide Car 60` (at 60 units a second)
+				string[] h = arg.Split (' ');
+				GameObject hit = GameObject.Find (h [0]);
+				if (hit == null)
+					Console.WriteLine ("(no such object)");
+				else
+					foreach (Transform part in hit.GetComponentsInChildren<Transform> ())
+						Host.SendMessage (part.gameObject, "OnCollisionEnter2D", new Collision2D { relativeVelocity = new Vector2 (float.Parse (h [1], System.Globalization.CultureInfo.InvariantCulture), 0) });
+				break;
 			case "click":
 				string[] p = arg.Split (' ');
 				Host.Click (new Vector3 (float.Parse (p [0]), float.Parse (p [1])));

@@ -74,6 +74,7 @@ public static partial class Scenes
 			v.ReviveForUi = Panel ("ReviveForUi", t).Add<ReviveWindow> ();
 			Btn ("Revive", v.ReviveForUi.transform, v.ReviveForUi.OnReviveClick);
 			Btn ("NoThanks", v.ReviveForUi.transform, v.ReviveForUi.OnDeclineClick);
+			Label ("ReviveCaption", v.ReviveForUi.transform, "Revive?");
 			v.PauseWindow = Panel ("PauseWindow", t);
 			Btn ("Resume", v.PauseWindow.transform, model.OnButtonStartClick);
 			Btn ("Levels", v.PauseWindow.transform, model.OnButtonLevelsClick);

@@ -25,11 +25,15 @@ public class Car2DHealthModuleBase
 	bool dead;
 
 	/// <summary>
-	/// checkBodyDetail gets the share of health left. OnDieEvent subscribers are kept.
+	/// checkBodyDetail gets the share of health left; hits on the body objects cost health.
+	/// OnDieEvent subscribers are kept.
 	/// </summary>
 	public void Init(System.Action<float> checkBodyDetail, List<GameObject> bodyObjects)
 	{
 		this.checkBodyDetail = checkBodyDetail;
+		foreach (GameObject body in bodyObjects)
+			if (body.GetComponent<Car2DBodyHits>() == null)
+				body.AddComponent<Car2DBodyHits>().health = this;
 		ElementHealth.Clear();
 		dead = false;
 		checkBodyDetail(Value / MaxValue);

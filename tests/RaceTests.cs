@@ -186,8 +186,10 @@ public class RaceTests : GameTest
 	[Fact]
 	public void DeathOffersReviveAfterAWatchedVideoOrEndsTheRace ()
 	{
+		// a crash as the physics engine sends it to the car's body
+		void Crash (Car2DController c) => Host.SendMessage (c.BodyObjects () [0], "OnCollisionEnter2D", new Collision2D { relativeVelocity = new Vector2 (0, -1000) });
 		Car2DController car = Race (1, 1).carController;
-		car.HealthModule.Damage (1000);
+		Crash (car);
 		Host.Frame ();
 		Assert.False (car.gameObject.activeSelf);
 		Assert.True (View.ReviveForUi.gameObject.activeSelf);
@@ -201,12 +203,12 @@ public class RaceTests : GameTest
 		Assert.True (car.gameObject.activeSelf);
 		Assert.Equal (car.maxHp, car.HealthModule.Value);
 		Assert.False (View.ReviveForUi.gameObject.activeSelf);
-		car.HealthModule.Damage (1000);		// the revive is used up
+		Crash (car);		// the revive is used up
 		Host.Frames (130);
 		Assert.False (View.ReviveForUi.gameObject.activeSelf);
 		Assert.Equal ("Race lost", View.resultLabel.text);
 
-		Race (1, 1).carController.HealthModule.Damage (1000);
+		Crash (Race (1, 1).carController);
 		Host.Frame ();
 		Host.Tap ("NoThanks");
 		Host.Frames (130);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D colliders: shapes are held only; triggers are sent by the host.
+// Stand-in for Unity's 2D colliders: shapes are held only; triggers and collisions are sent by the host.
 namespace UnityEngine
 {
 	public class Collider2D : Behaviour
@@ -20,5 +20,11 @@ namespace UnityEngine
 
 	public class EdgeCollider2D : Collider2D
 	{
+	}
+
+	// What OnCollisionEnter2D gets: the speed of the hit.
+	public class Collision2D
+	{
+		public Vector2 relativeVelocity;
 	}
 }
