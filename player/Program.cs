@@ -64,11 +64,12 @@ public static class Program
 				// what the physics engine would send when an object hits something: `collide Car 60` (at 60 units a second)
 				string[] h = arg.Split (' ');
 				GameObject hit = GameObject.Find (h [0]);
+				Collision2D crash = new Collision2D { relativeVelocity = new Vector2 (float.Parse (h [1], System.Globalization.CultureInfo.InvariantCulture), 0) };
 				if (hit == null)
 					Console.WriteLine ("(no such object)");
 				else
 					foreach (Transform part in hit.GetComponentsInChildren<Transform> ())
-						Host.SendMessage (part.gameObject, "OnCollisionEnter2D", new Collision2D { relativeVelocity = new Vector2 (float.Parse (h [1], System.Globalization.CultureInfo.InvariantCulture), 0) });
+						Host.SendMessage (part.gameObject, "OnCollisionEnter2D", crash);
 				break;
 			case "click":
 				string[] p = arg.Split (' ');
