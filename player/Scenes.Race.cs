@@ -44,7 +44,7 @@ public static partial class Scenes
 		GameObject debris = Go ("Debris");
 		debris.transform.position = new Vector3 (5, 1);
 		Go ("Shard", debris.transform).Add<SpriteRenderer> ();
-		debris.Add<DisableOnInvisible> ();
+		debris.Add<DisableOnInvisible> (d => d.rends = new Renderer [0]);	// the inspector's empty array
 		Go ("EasterEgg").Add<EventGameObjectOff> ();
 		Go ("FinishFlag").Add<PositionRecovery> (p => p.Obj = finish);
 

@@ -85,9 +85,9 @@ public class ControllsMessenger : MonoBehaviour
 
     public void StopRot()
     {
-        // Stopping is gated on SuspensionModule while Rot checks Car.Enabled, so a release can
-        // leave rotationUse unchanged.
-        if (Car != null && Car.SuspensionModule.Enabled)
+        // A release always stops the tilt, even while the car is switched off, so it does not go
+        // on once the car is switched on again.
+        if (Car != null)
         {
             Car.rotationUse = 0;
         }
@@ -103,7 +103,8 @@ public class ControllsMessenger : MonoBehaviour
 
     public void TurboOff()
     {
-        if (Car != null && Car.TurboModule.Enabled)
+        // Like StopRot: a release always stops the boost.
+        if (Car != null)
         {
             Car.turboUse = false;
         }

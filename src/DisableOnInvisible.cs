@@ -6,12 +6,12 @@ public class DisableOnInvisible : MonoBehaviour
 	public Renderer[] rends;
 	
 	/// <summary>
-	/// Renderers assigned in the inspector are kept; only a null array is filled from children, and
-	/// with none found no check starts.
+	/// Renderers assigned in the inspector are kept; a null or empty array is filled from children,
+	/// and with none found no check starts.
 	/// </summary>
 	void OnEnable()
 	{
-		if(rends==null)
+		if(rends==null || rends.Length==0)
 		{
 			rends=gameObject.GetComponentsInChildren<Renderer>();
 			

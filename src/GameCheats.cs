@@ -52,14 +52,15 @@ public class GameCheats : MonoBehaviour
     public void Show()
     {
         
-        // The window is built once and cached by ID; a second call re-shows it, so button labels
-        // computed at build time (such as the energy toggle) keep their first value.
+        // The window is built once and cached by ID; a second call re-shows it. The energy toggle
+        // updates its own label when tapped.
         if (modal.HasWindow(cheatsWindowID))
         {
             modal.Show(cheatsWindowID, true);
             return;
         }
 
+        ButtonInfo energyButton = null;
         cheatsWindowID = modal.Show(
             "Some game cheats",
             new ButtonInfo(
@@ -202,12 +203,12 @@ public class GameCheats : MonoBehaviour
                         GameManager.instance.LoadLevel(Application.loadedLevelName, true);
                 }),
 
-            new ButtonInfo(
+            energyButton = new ButtonInfo(
                 GameEnergyLogic.instance.isDebug?"Energy Off":"Energy On",
                 () => {
-                    // The button label is fixed when the window is built, so after toggling it no
-                    // longer matches the state until a new window is created.
+                    // The label follows the state, so the cached window shows the next action.
                     GameEnergyLogic.instance.isDebug = !GameEnergyLogic.instance.isDebug;                    
+                    energyButton.label = GameEnergyLogic.instance.isDebug?"Energy Off":"Energy On";
                 }),
              new ButtonInfo(
                 "Race Finish",

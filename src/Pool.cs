@@ -69,8 +69,10 @@ public class Pool : PoolBase
 
     public void ShowBanner()
     {
-        var ad = new AndroidJavaClass("com.ting.MyUnityActivity");
-        ad.CallStatic("showVideo", "RocketsUpdate");
+        using (var ad = new AndroidJavaClass("com.ting.MyUnityActivity"))
+        {
+            ad.CallStatic("showVideo", "RocketsUpdate");
+        }
     }
 
     void Start () {
@@ -453,7 +455,9 @@ public class Pool : PoolBase
                         rocket.transformTarget = RaceManager.instance.carController.WeaponModule.Target;
                     }
 
-                    // With no active target, the rocket aims at its own position plus farPos.
+                    // With no active target, the rocket aims at its own position plus farPos, a step
+                    // along its heading, and flies on.
+                    farPos = rocket.transform.right;
                     vectorToTarget = (rocket.transformTarget != null && rocket.transformTarget.gameObject.activeSelf
                         ? rocket.transformTarget.position
                         : (rocket.transform.position + farPos)) - rocket.transform.position;

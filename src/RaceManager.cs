@@ -301,7 +301,7 @@ public class RaceManager : RaceManagerBase
             // otherwise, plus i * enemies_delta. They are placed 100 units above it. With delta 8,
             // the third rival (i = 2) outside a tournament sits at x + 26, y + 100.
             go.transform.position = start.transform.position + new Vector3((ProgressManager.instance.levels.isTurnire? 25 : 10) + i * levelData.enemies_delta, 100);
-            go.transform.rotation = new Quaternion(0, 0, 0, 0);
+            go.transform.rotation = Quaternion.identity;
             go.SetActive(true);
 
             ncp._canvas = RTHUD;
@@ -403,7 +403,7 @@ public class RaceManager : RaceManagerBase
     {
         yield return 0;
         carController.transform.position = new Vector3(carController.transform.position.x + 10, carController.transform.position.y + 10, carController.transform.position.z);
-        carController.transform.rotation = new Quaternion(0, 0, 0, 0);
+        carController.transform.rotation = Quaternion.identity;
         carController.transform.gameObject.SetActive(true);
 
         carController.HealthModule.MaxValue = carController.maxHp;
@@ -853,9 +853,10 @@ public class RaceManager : RaceManagerBase
 
     public void ShowBanner(string adsType)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.ting.MyUnityActivity");
-        
-        jc.CallStatic("showVideo", adsType);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.ting.MyUnityActivity"))
+        {
+            jc.CallStatic("showVideo", adsType);
+        }
     }
 
     #endregion

@@ -5,10 +5,14 @@ public class SpeedTestExample : MonoBehaviour {
     bool isFinished;
     bool saved;
 
-    void OnGUI()
+    void Update()
     {
         if(!isFinished)
         time += Time.deltaTime;
+    }
+
+    void OnGUI()
+    {
         GUI.TextField(new Rect(10, 10, 65, 20), time.ToString());
     }
 

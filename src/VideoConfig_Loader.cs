@@ -83,9 +83,9 @@ public class VideoConfig_Loader : MonoBehaviour
 
                 contr.VideosInfoList.Add(inf);
             }
-            www.Dispose();
-            www = null;
         }
+        www.Dispose();
+        www = null;
 
         WWW www2 = new WWW("https://tool.promo-config.example/admin/project/getconfig/11/54/settings.json");
         yield return www2;
@@ -128,8 +128,8 @@ public class VideoConfig_Loader : MonoBehaviour
                 int show = Convert.ToInt32(_show);
                 contr.ShowRate = show;
             }
-            www2.Dispose();
-            www2 = null;
         }
+        www2.Dispose();
+        www2 = null;
     }
 }

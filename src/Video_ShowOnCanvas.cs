@@ -262,7 +262,10 @@ public class Video_ShowOnCanvas : MonoBehaviour
         if (www.error == null)
         {
             Debug.Log("img2 load");
-            Texture2D texture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+            // Each read of www.texture makes a new texture: read it once and destroy it after use.
+            Texture2D downloaded = www.texture;
+            Texture2D texture = new Texture2D(downloaded.width, downloaded.height, TextureFormat.DXT1, false);
+            Destroy(downloaded);
             www.LoadImageIntoTexture(texture);
             Rect rec = new Rect(0, 0, texture.width, texture.height);
 
@@ -291,7 +294,10 @@ public class Video_ShowOnCanvas : MonoBehaviour
         if (www.error == null)
         {
             Debug.Log("img1 load");
-            Texture2D texture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+            // Each read of www.texture makes a new texture: read it once and destroy it after use.
+            Texture2D downloaded = www.texture;
+            Texture2D texture = new Texture2D(downloaded.width, downloaded.height, TextureFormat.DXT1, false);
+            Destroy(downloaded);
             www.LoadImageIntoTexture(texture);
             Rect rec = new Rect(0, 0, texture.width, texture.height);
 

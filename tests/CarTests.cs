@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -88,6 +89,7 @@ public class CarTests : GameTest, System.IDisposable
 		Trigger ("Finish", "Car");
 		string saved = PlayerPrefs.GetString ("1_0_0");
 		Host.Frames (10);
+		Assert.Equal (62 / 60f, float.Parse (GUI.labels.Single ()), 3);	// the clock: one frame's time a frame
 		Trigger ("Finish", "Car");
 		Assert.Equal (saved, PlayerPrefs.GetString ("1_0_0"));
 		Assert.Equal (Vector3.zero, GameObject.Find ("GhostCar").transform.position);
@@ -166,6 +168,14 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Frame ();
 		Assert.True (body.angularVelocity < 0);
 		Host.Press ("Right", false);
+		// let go while the car is switched off (a death, a finish): no tilt once it is back on
+		Host.Press ("Left", true);
+		Host.Frame ();
+		car.Enabled = false;
+		Host.Press ("Left", false);
+		car.Enabled = true;
+		Host.Frame ();
+		Assert.Equal (0, body.angularVelocity);
 
 		// Turbo: the held button boosts on below one charge while the others go dark.
 		Host.Press ("Turbo", true);
@@ -187,6 +197,14 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Press ("Turbo", false);
 		Host.Frames (3);
 		Assert.Equal (4, car.TurboModule.barrel.Value, 3);
+		Host.Press ("Turbo", true);
+		Host.Frame ();
+		car.Enabled = false;		// let go while the car is switched off: no boost once it is back on
+		Host.Press ("Turbo", false);
+		car.Enabled = true;
+		float charge = car.TurboModule.barrel.Value;
+		Host.Frames (3);
+		Assert.Equal (charge, car.TurboModule.barrel.Value, 3);
 
 		// Rockets: one per press; dark when the barrel is empty, lit again as it refills.
 		Host.Press ("Rocket", true);

@@ -85,7 +85,7 @@ public class CheatsTests : GameTest
 		Assert.Equal (coins + 55000, Progress.game.currency);
 		Cheat ("Energy On");
 		Assert.True (GameEnergyLogic.instance.isEnoughForRace && GameEnergyLogic.instance.isDebug);
-		Cheat ("Energy On");
+		Cheat ("Energy Off");	// the label names the next action
 		Assert.False (GameEnergyLogic.instance.isDebug);
 
 		Progress.levels.active_pack = 3;

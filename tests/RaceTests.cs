@@ -198,9 +198,13 @@ public class RaceTests : GameTest
 		Assert.True (Logged ("No video available"));
 		Assert.False (car.gameObject.activeSelf);
 		Assert.True (View.ReviveForUi.gameObject.activeSelf);
+		car.transform.eulerAngles = new Vector3 (0, 0, 120);	// it died on its side
+		Host.log.Clear ();
 		IronSourceEvents.RaiseRewardedVideoAdRewarded (new IronSourcePlacement ());	// the network's video, watched late
 		Host.Frames (2);
 		Assert.True (car.gameObject.activeSelf);
+		Assert.Equal (Quaternion.identity, car.transform.rotation);
+		Assert.False (Logged ("Error:"));
 		Assert.Equal (car.maxHp, car.HealthModule.Value);
 		Assert.False (View.ReviveForUi.gameObject.activeSelf);
 		Crash (car);		// the revive is used up
@@ -246,6 +250,15 @@ public class RaceTests : GameTest
 		Assert.True (GameObject.Find ("CarExplodion(Clone)").activeSelf);
 		Host.Frames (40);
 		Assert.Empty (Pool.instance.lst);
+
+		// With its target gone, the pickup's second rocket flies on along its heading.
+		Hold ("Rocket", 1);
+		rocket = Pool.instance.rockets.Single ();
+		foreach (Transform rival in race.carTransforms.Skip (1))
+			rival.gameObject.SetActive (false);
+		rocket.root = rocket.transform.rotation = Quaternion.Euler (0, 0, 30);
+		Host.Frames (30);
+		Assert.Equal (30, rocket.transform.eulerAngles.z, 1);
 	}
 
 	[Fact]

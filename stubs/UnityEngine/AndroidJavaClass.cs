@@ -1,7 +1,7 @@
 // Stand-in for Unity's AndroidJavaClass: there is no Java side off the device, so static calls are only logged.
 namespace UnityEngine
 {
-	public class AndroidJavaClass
+	public class AndroidJavaClass : System.IDisposable
 	{
 		string className;
 
@@ -13,6 +13,10 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Debug.Log("AndroidJavaClass " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 }

@@ -258,7 +258,13 @@ namespace UnityEngine
 			foreach (string name in release.ToList ())
 				if (release.Remove (name))
 					Press (name, false);
+			// OnGUI runs once an event: a layout pass, then the repaint pass that shows the labels and
+			// takes a tap
+			string tapped = GUI.tapped;
+			GUI.tapped = null;
+			Send ("OnGUI");
 			GUI.labels.Clear ();
+			GUI.tapped = tapped;
 			Send ("OnGUI");
 			GUI.tapped = null;
 			Input.EndFrame ();
@@ -283,6 +289,10 @@ namespace UnityEngine
 			if (obj is Component comp && !(comp is Transform)) {
 				Release (comp);
 				comp.go.components.Remove (comp);
+				return;
+			}
+			if (!(obj is GameObject) && !(obj is Component)) {	// an asset, such as a texture
+				obj.destroyed = true;
 				return;
 			}
 			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;

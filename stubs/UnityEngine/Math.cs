@@ -76,10 +76,13 @@ namespace UnityEngine
 		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
 
-		// Unity normalises what a transform is given; the zero quaternion stands for no rotation.
+		// Unity normalises what a transform is given; the zero quaternion is invalid: Unity logs an
+		// error, and here it stands for no rotation.
 		internal Quaternion Valid ()
 		{
 			float m = (float)Math.Sqrt (x * x + y * y + z * z + w * w);
+			if (m < 1e-6f)
+				Debug.LogError ("Quaternion To Matrix conversion failed because input Quaternion is invalid");
 			return m < 1e-6f ? identity : new Quaternion (x / m, y / m, z / m, w / m);
 		}
 
