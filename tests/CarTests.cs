@@ -168,14 +168,6 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Frame ();
 		Assert.True (body.angularVelocity < 0);
 		Host.Press ("Right", false);
-		// let go while the car is switched off (a death, a finish): no tilt once it is back on
-		Host.Press ("Left", true);
-		Host.Frame ();
-		car.Enabled = false;
-		Host.Press ("Left", false);
-		car.Enabled = true;
-		Host.Frame ();
-		Assert.Equal (0, body.angularVelocity);
 
 		// Turbo: the held button boosts on below one charge while the others go dark.
 		Host.Press ("Turbo", true);
@@ -197,13 +189,17 @@ public class CarTests : GameTest, System.IDisposable
 		Host.Press ("Turbo", false);
 		Host.Frames (3);
 		Assert.Equal (4, car.TurboModule.barrel.Value, 3);
+		// let go while the car is switched off (a death, a finish): no tilt or boost once it is back on
+		Host.Press ("Left", true);
 		Host.Press ("Turbo", true);
 		Host.Frame ();
-		car.Enabled = false;		// let go while the car is switched off: no boost once it is back on
+		car.Enabled = false;
+		Host.Press ("Left", false);
 		Host.Press ("Turbo", false);
 		car.Enabled = true;
 		float charge = car.TurboModule.barrel.Value;
 		Host.Frames (3);
+		Assert.Equal (0, body.angularVelocity);
 		Assert.Equal (charge, car.TurboModule.barrel.Value, 3);
 
 		// Rockets: one per press; dark when the barrel is empty, lit again as it refills.

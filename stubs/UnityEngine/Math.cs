@@ -81,9 +81,10 @@ namespace UnityEngine
 		internal Quaternion Valid ()
 		{
 			float m = (float)Math.Sqrt (x * x + y * y + z * z + w * w);
-			if (m < 1e-6f)
-				Debug.LogError ("Quaternion To Matrix conversion failed because input Quaternion is invalid");
-			return m < 1e-6f ? identity : new Quaternion (x / m, y / m, z / m, w / m);
+			if (m >= 1e-6f)
+				return new Quaternion (x / m, y / m, z / m, w / m);
+			Debug.LogError ("Quaternion To Matrix conversion failed because input Quaternion is invalid");
+			return identity;
 		}
 
 		public static Quaternion AngleAxis (float angle, Vector3 axis)
