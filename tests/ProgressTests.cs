@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Progress, its save, the daily bonus and fuel (issue 3).
+// Progress, its save, the daily bonus and fuel.
 public class ProgressTests : GameTest
 {
 	[Fact]

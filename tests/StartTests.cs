@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Start-up, menu, locations, scene preloader, game states and the back key (issue 4).
+// Start-up, menu, locations, scene preloader, game states and the back key.
 public class StartTests : GameTest
 {
 	static GameManager Gm { get { return GameManager.instance; } }
