@@ -86,9 +86,9 @@ public class Car2DControllerExample : MonoBehaviour, ICarControlls
     /// </summary>
     void FixedUpdate () 
 	{
-		// 0.017453292 converts degrees to radians. sin(90-z) and cos(90-z) give a unit line along
+		// sin(90-z) and cos(90-z) give a unit line along
 		// the car's local x axis; at z=0 it ends at (x+1, y).
-		Debug.DrawLine (transform.position, new Vector3(transform.position.x+Mathf.Sin(0.017453292f*(90-transform.rotation.eulerAngles.z)),transform.position.y+Mathf.Cos(0.017453292f*(90-transform.rotation.eulerAngles.z)),0));
+		Debug.DrawLine (transform.position, new Vector3(transform.position.x+Mathf.Sin(Mathf.Deg2Rad*(90-transform.rotation.eulerAngles.z)),transform.position.y+Mathf.Cos(Mathf.Deg2Rad*(90-transform.rotation.eulerAngles.z)),0));
 		UpdateKeys ();
 	}
 	/// <summary>

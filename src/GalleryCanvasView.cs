@@ -138,11 +138,10 @@ public class GalleryCanvasView : MonoBehaviour, ILevelsView {
     }
 
     public void AutoScroll(int p, int l) {
-        float posx = 0f;
         // Only the pack is clamped to the 7 rows of the cell grid; the level index is passed
         // through unchanged.
         p = Mathf.Clamp(p, 0, 6);
-        posx = GetLevelIconPosition(p, l);
+        float posx = GetLevelIconPosition(p, l);
         if (scrollRect != null) {
             // Clamped because cells outside the [1,5]..[5,5] span map below 0 or above 1.
             scrollRect.horizontalNormalizedPosition = Mathf.Clamp01(posx);
@@ -151,15 +150,13 @@ public class GalleryCanvasView : MonoBehaviour, ILevelsView {
 
     float GetLevelIconPosition(int pack, int level) {
         Debug.Log("GalleryCanvasView.GetLevelIconPosition");
-        float pos = 0f;
         float start = cells[1, 5].GetComponent<RectTransform>().localPosition.x;
         float end = cells[5, 5].GetComponent<RectTransform>().localPosition.x;
         float current = cells[pack, level].GetComponent<RectTransform>().localPosition.x;
         // Maps the cell's x between the cells [1,5] and [5,5] onto 0..1 for the scroll rect.
         // Example: start -1000, end 1000, current 0 gives (0 + 1000) / 2000 = 0.5. The formula
         // adds |start|, so it matches that span only when start is at or left of zero.
-        pos = (current + Mathf.Abs(start)) / Vector2.Distance(new Vector2(start, 0), new Vector2(end, 0));
-        return pos;
+        return (current + Mathf.Abs(start)) / Vector2.Distance(new Vector2(start, 0), new Vector2(end, 0));
     }
 
     IEnumerator AnimateActiveCells() {

@@ -192,8 +192,7 @@ public class GameManager : GameManagerBase
 
 	public int RandomMusic(){
 		// The int overload excludes the upper bound, so this returns 1 to 5.
-		int rand = Random.Range (1, 5 + 1);
-		return rand;
+		return Random.Range (1, 5 + 1);
 	}
 
 	public override void LoadLevel(string nextScene, bool showPrealoader = true)

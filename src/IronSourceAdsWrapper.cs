@@ -74,7 +74,7 @@ public class IronSourceAdsWrapper : MonoBehaviour
 		}
 
 		IronSource.Agent.validateIntegration ();
-		IronSource.Agent.setConsent(GDPRUse == 1 ? true : false);
+		IronSource.Agent.setConsent(GDPRUse == 1);
 		IronSource.Agent.shouldTrackNetworkState (true);
 		IronSource.Agent.setAdaptersDebug(true);
 

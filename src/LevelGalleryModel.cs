@@ -190,8 +190,7 @@ public class LevelGalleryModel : MonoBehaviour, ILevelsController {
 		// configured default price is shown.
 		if (!levels.Pack (pack).Level (level).isOpen) {
 			Audio.PlayAsync("access_denied");
-			string price = "";
-			price = InAppManager.instance.GetPrice(InAppSettings.Purchases.OpenAllLevelsAnd);
+			string price = InAppManager.instance.GetPrice(InAppSettings.Purchases.OpenAllLevelsAnd);
 			price = string.IsNullOrEmpty(price) ? PriceConfig.instance.levelsGallery.openAllDefaultPrice : price;
             windowsView.ShowBuyPack(price);
 		} else {
@@ -201,7 +200,7 @@ public class LevelGalleryModel : MonoBehaviour, ILevelsController {
             if (pack == 1 && level == 1 && !levels.Pack(1).Level(2).isOpen) {
 			//если открываент первый уровень первой пачки, которая еще не пройдена, то нужно добавить глабальные цели
 			//global + baseLevel уровня
-			string levelName = "" + 1 + "_" + Config.Load<GameData>("LevelData").packs[0].levels[0].baseLevel + "";
+			string levelName = "1_" + Config.Load<GameData>("LevelData").packs[0].levels[0].baseLevel;
 			GameManager.instance.LoadLevel(levelName, true);
 		    } else {
 			levels.active_pack = (byte)pack;

@@ -96,7 +96,7 @@ public class LocationsSelectLogic : MonoBehaviour {
 			// Progress counts stars and cups together against a fixed total of 24, and the
 			// fraction is cut down, not rounded. For example, 7 stars and 5 cups give 12/24, which
 			// is 50; 5 stars and 0 cups give 20.
-			LocationsInfo[i - 1].progress = (int)((float)((LocationsInfo[i - 1].currentCup + LocationsInfo[i - 1].currentStars )) / (24f) * 100f);
+			LocationsInfo[i - 1].progress = (int)((LocationsInfo[i - 1].currentCup + LocationsInfo[i - 1].currentStars) / 24f * 100f);
 
         }
     }

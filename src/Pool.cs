@@ -317,16 +317,14 @@ public class Pool : PoolBase
 	//спавнит объект в position
 	public static GameObject Animate(Explosion exp, Vector3 position, string layer = null)
 	{
-	    GameObject go = instance.spawnAtPoint(name(exp), position);
-        return go;
+	    return instance.spawnAtPoint(name(exp), position);
 	}
 
 
 	//спавнит объект на transform
 	public static GameObject Animate(Explosion exp, Transform transform, string layer = null)
 	{
-	    GameObject go = instance.spawnAtPoint(name(exp), transform);
-        return go;
+	    return instance.spawnAtPoint(name(exp), transform);
 	}
 
 	//спавнит мусор в startposition

@@ -71,12 +71,8 @@ public class UIShopModel : MonoBehaviour
     /// </summary>
     void AutoInit()
     {
-        SerializableClasses.ShopData prices = new SerializableClasses.ShopData();
-        prices = Config.Load<SerializableClasses.ShopData>("ShopPricesCar" + CurrentCar);
-        ProgressManager.CarUpgrades _carUpgrades = ProgressManager.instance.cars[CurrentCar];
-
-        CarInfo.CarUpgrades = _carUpgrades;
-        CarInfo.PriceData = prices;
+        CarInfo.PriceData = Config.Load<SerializableClasses.ShopData>("ShopPricesCar" + CurrentCar);
+        CarInfo.CarUpgrades = ProgressManager.instance.cars[CurrentCar];
 
         CarInfo.Name = CarInfo.PriceData.CarName;
     }
@@ -547,11 +543,9 @@ public class UIShopModel : MonoBehaviour
         if (pack == 0)
             pack = 1;
 
-        string level = string.Empty;
-
         // The scene name is the pack number, an underscore and that level's baseLevel. Pack 2 with
         // a baseLevel of 5 gives "2_5".
-        level = pack + "_" + Config.Load<SerializableClasses.GameData>("LevelData").packs[pack - 1].levels[number - 1].baseLevel;
+        string level = pack + "_" + Config.Load<SerializableClasses.GameData>("LevelData").packs[pack - 1].levels[number - 1].baseLevel;
 
         ProgressManager.instance.Save(ProgressManager.SaveType.CarUpgrades);
         ProgressManager.instance.Save(ProgressManager.SaveType.Game);

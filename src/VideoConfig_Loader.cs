@@ -62,30 +62,20 @@ public class VideoConfig_Loader : MonoBehaviour
 
                 // Id links this video to PercentInfo.Id. VideoSec is the countdown length in
                 // seconds.
-                int id = Convert.ToInt32(_id);
-                int videoSec = Convert.ToInt32(_videoSec);
-                string downloadLink = Convert.ToString(_downloadLink);
-                string videoLink = Convert.ToString(_videoLink);
-                string banerLink = Convert.ToString(_banerLink);
-                string icoLink = Convert.ToString(_icoLink);
-                string nameText = Convert.ToString(_nameText);
-                string lorvizoText = Convert.ToString(_lorvizoText);
-
                 Video_Controller.VideoInfo inf = new Video_Controller.VideoInfo();
-                inf.Id = id;
-                inf.VideoSec = videoSec;
-                inf.DownloadLink = downloadLink;
-                inf.VideoLink = videoLink;
-                inf.BanerLink = banerLink;
-                inf.IcoLink = icoLink;
-                inf.NameText = nameText;
-                inf.LorvizoText = lorvizoText;
+                inf.Id = Convert.ToInt32(_id);
+                inf.VideoSec = Convert.ToInt32(_videoSec);
+                inf.DownloadLink = Convert.ToString(_downloadLink);
+                inf.VideoLink = Convert.ToString(_videoLink);
+                inf.BanerLink = Convert.ToString(_banerLink);
+                inf.IcoLink = Convert.ToString(_icoLink);
+                inf.NameText = Convert.ToString(_nameText);
+                inf.LorvizoText = Convert.ToString(_lorvizoText);
 
                 contr.VideosInfoList.Add(inf);
             }
         }
         www.Dispose();
-        www = null;
 
         WWW www2 = new WWW("https://tool.promo-config.example/admin/project/getconfig/11/54/settings.json");
         yield return www2;
@@ -94,7 +84,7 @@ public class VideoConfig_Loader : MonoBehaviour
             Dictionary<string, object> dic = MiniJSON.Json.Deserialize(www2.text) as Dictionary<string, object>;
             List<object> list = dic["Percents"] as List<object>;
 
-            object _id, _show;
+            object _percent, _show;
 
             string keyIdBase = "IdVideo_";
             string keyShow = "ShowRate";
@@ -108,16 +98,13 @@ public class VideoConfig_Loader : MonoBehaviour
                 // "IdVideo_3": 40 gives Id 3 and Percent 40.
                 for (int i = 0; i < 10; i++)
                 {
-                    _id = null;
-                    Event.TryGetValue(keyIdBase + i.ToString(), out _id);
+                    Event.TryGetValue(keyIdBase + i.ToString(), out _percent);
 
-                    if (_id != null)
+                    if (_percent != null)
                     {
-                        int id = Convert.ToInt32(_id);
-
                         Video_Controller.PercentInfo inf = new Video_Controller.PercentInfo();
                         inf.Id = i;
-                        inf.Percent = id;
+                        inf.Percent = Convert.ToInt32(_percent);
 
                         contr.VideosPercentList.Add(inf);
                     }
@@ -125,11 +112,9 @@ public class VideoConfig_Loader : MonoBehaviour
 
                 // If Percents holds several entries, the ShowRate of the last one wins.
                 Event.TryGetValue(keyShow, out _show);
-                int show = Convert.ToInt32(_show);
-                contr.ShowRate = show;
+                contr.ShowRate = Convert.ToInt32(_show);
             }
         }
         www2.Dispose();
-        www2 = null;
     }
 }

@@ -66,8 +66,7 @@ public class Video_Controller : MonoBehaviour
             if (_instance == null)
             {
                 GameObject go = new GameObject("Video_Lorvizo");
-                go.AddComponent<Video_Controller>();
-                _instance = go.GetComponent<Video_Controller>();
+                _instance = go.AddComponent<Video_Controller>();
                 DontDestroyOnLoad(go);
             }
             return _instance;

@@ -70,8 +70,7 @@ public class Video_ShowOnCanvas : MonoBehaviour
     {
         Interstitional = interstitional;
         noVideo = NoVideo;
-        int cout = ColorPikerList.Count;
-        for (int i = 0; i < cout; i++)
+        for (int i = 0; i < ColorPikerList.Count; i++)
         {
             ColorPikerList[i].color = ColorElements;
         }
@@ -204,7 +203,7 @@ public class Video_ShowOnCanvas : MonoBehaviour
         while (_time >= 0)
         {
             TimerText.text = _time.ToString();
-            TimerFill.fillAmount = (float)_time / (float)videoStartTime;
+            TimerFill.fillAmount = (float)_time / videoStartTime;
             _time--;
 
             t = 0;
@@ -272,8 +271,6 @@ public class Video_ShowOnCanvas : MonoBehaviour
             Sprite spriteToUse = Sprite.Create(texture, rec, new Vector2(0.5f, 0.5f));
             BanerIco.texture = spriteToUse.texture;
             VideoDownloadIco.texture = spriteToUse.texture;
-            spriteToUse = null;
-            texture = null;
         }
         else
         {
@@ -281,7 +278,6 @@ public class Video_ShowOnCanvas : MonoBehaviour
         }
 
         www.Dispose();
-        www = null;
     }
 
     IEnumerator DownloadBanerImg(int index)
@@ -303,16 +299,12 @@ public class Video_ShowOnCanvas : MonoBehaviour
 
             Sprite spriteToUse = Sprite.Create(texture, rec, new Vector2(0.5f, 0.5f));
             BanerImg.texture = spriteToUse.texture;
-
-            spriteToUse = null;
-            texture = null;
         }
         else
         {
             Debug.Log("img1 error " + www.error);
         }
         www.Dispose();
-        www = null;
 
         _loadIcons = true;
     }
