@@ -98,8 +98,8 @@ public class Car2DWeaponModuleBase : Car2DModuleBase
 		if (rocket.transformTarget != null)
 		{
 			Vector3 toTarget = rocket.transformTarget.position - rocket.transform.position;
-			rocket.root = Quaternion.Slerp(rocket.root, Quaternion.AngleAxis(Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg, Vector3.forward), Time.fixedDeltaTime * rocket.angularSpeed);
-			rocket.transform.rotation = rocket.root;
+			rocket.rotation = Quaternion.Slerp(rocket.rotation, Quaternion.AngleAxis(Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg, Vector3.forward), Time.fixedDeltaTime * rocket.angularSpeed);
+			rocket.transform.rotation = rocket.rotation;
 		}
 		rocket.transform.position += rocket.transform.right * rocket.speed * Time.fixedDeltaTime * (2f / rocket.lifeTime);
 	}

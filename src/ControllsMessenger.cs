@@ -3,15 +3,15 @@ using UnityEngine;
 public class ControllsMessenger : MonoBehaviour
 {
     /// <summary>
-    /// Start and Update index buttonsTurbo and buttonsRocket up to n, so both arrays must hold n
-    /// non-null buttons.
+    /// Start and Update index buttonsTurbo and buttonsRocket up to buttonsCount, so both arrays
+    /// must hold buttonsCount non-null buttons.
     /// </summary>
-    private const int n = 4;
+    private const int buttonsCount = 4;
     private Car2DController _car;
     public bool isPresed;
 
-    public IGUIControllsButton[] buttonsTurbo = new IGUIControllsButton[n];
-    public IGUIControllsButton[] buttonsRocket = new IGUIControllsButton[n];
+    public IGUIControllsButton[] buttonsTurbo = new IGUIControllsButton[buttonsCount];
+    public IGUIControllsButton[] buttonsRocket = new IGUIControllsButton[buttonsCount];
 
     public IGUIControllsButton[] rotateLeft = new IGUIControllsButton[3];
     public IGUIControllsButton[] rotateRight = new IGUIControllsButton[3];
@@ -32,13 +32,13 @@ public class ControllsMessenger : MonoBehaviour
 
     public void Start() 
 	{
-        for (int i = 0; i < n; i++)
+        for (int i = 0; i < buttonsCount; i++)
         {
             buttonsTurbo[i].on = TurboOn;
             buttonsTurbo[i].off = TurboOff;
         }
 
-        for (int i = 0; i < n; i++)
+        for (int i = 0; i < buttonsCount; i++)
         {
             buttonsRocket[i].on = RocketOn;
         }
@@ -126,7 +126,7 @@ public class ControllsMessenger : MonoBehaviour
         // a held button stays usable until it is released.
         if (Car.TurboModule.barrel.Value < 1)
         {
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < buttonsCount; i++)
             {
                 if(buttonsTurbo[i].state != IGUIControllsButton.State.Pressed)
                 buttonsTurbo[i].DisableBtn();
@@ -134,7 +134,7 @@ public class ControllsMessenger : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < buttonsCount; i++)
             {
                 if(!buttonsTurbo[i]._enabled)
                 {
@@ -157,7 +157,7 @@ public class ControllsMessenger : MonoBehaviour
         // per frame in the same way.
         if (Car.WeaponModule.barrel.Value < 1)
         {
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < buttonsCount; i++)
             {
                 if(buttonsRocket[i]._enabled)
                 {
@@ -169,7 +169,7 @@ public class ControllsMessenger : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < buttonsCount; i++)
             {
                 if(!buttonsRocket[i]._enabled)
                 {
@@ -181,16 +181,16 @@ public class ControllsMessenger : MonoBehaviour
 
         // Rocket latch: isPresed is cleared only on a frame where no rocket button is in the
         // Pressed state, so holding any rocket button keeps RocketOn from firing again.
-        bool is_ = false;
-        for (int i = 0; i < n; i++)
+        bool rocketHeld = false;
+        for (int i = 0; i < buttonsCount; i++)
         { 
             if(buttonsRocket[i].state == IGUIControllsButton.State.Pressed)
             {
-                is_ = true;
+                rocketHeld = true;
                 break;
             }
         }
-        if(!is_)
+        if(!rocketHeld)
         isPresed = false;
     }
 

@@ -85,14 +85,14 @@ public class EscQuitGame : MonoBehaviour
 	/// </summary>
 	bool CheckLevels () 
 	{
-		SettingsInspector setings = FindObjectOfType<SettingsInspector>();
-		if (setings != null && setings.SettingsView.activeSelf)
+		SettingsInspector settings = FindObjectOfType<SettingsInspector>();
+		if (settings != null && settings.SettingsView.activeSelf)
 		{
 			
-			setings.OnBackBtnClick();
+			settings.OnBackBtnClick();
 			return true;
 		}
-		if (CheckForture())
+		if (CheckFortune())
 		{
 				return true;	
 		}
@@ -169,7 +169,7 @@ public class EscQuitGame : MonoBehaviour
 
 	bool CheckCarSelect()
 	{
-		if (CheckForture())
+		if (CheckFortune())
 		{
 			return true;	
 		}
@@ -191,7 +191,7 @@ public class EscQuitGame : MonoBehaviour
 
 	bool CheckShop () 
 	{
-		if (CheckForture())
+		if (CheckFortune())
 		{
 			return true;	
 		}
@@ -232,7 +232,7 @@ public class EscQuitGame : MonoBehaviour
 		return false;
 	}
 	
-	bool CheckForture ()
+	bool CheckFortune ()
 	{
 		Fortune wnd = FindObjectOfType<Fortune>();
 		if (wnd != null)

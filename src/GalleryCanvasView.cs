@@ -162,18 +162,18 @@ public class GalleryCanvasView : MonoBehaviour, ILevelsView {
     IEnumerator AnimateActiveCells() {
 
         float time = 0;
-        float sing = 1;
+        float sign = 1;
         // Ping-pongs time across 0..1. It can overshoot by one frame's step before the sign flips.
         while (true) {
             if (time > 1) {
-                sing = -1;
+                sign = -1;
             } else if (time < 0) {
-                sing = 1;
+                sign = 1;
             }
             foreach (var obj in objectForAnim) {
                 obj.localScale = Vector3.one * IconAnimCurve.Evaluate(time);
             }
-            time += Mathf.Sign(sing) * Time.deltaTime * animSpeed;
+            time += Mathf.Sign(sign) * Time.deltaTime * animSpeed;
             yield return 0;
         }
 

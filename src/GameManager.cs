@@ -209,10 +209,10 @@ public class GameManager : GameManagerBase
 		// Keeps the screen on during play.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-		FBManager.OnLogged += OnFBLogginIn;
+		FBManager.OnLogged += OnFBLoggedIn;
 
 		GameCenterWrapper.Init();
-		StartCoroutine(WaitAnConnetToGamecenter());
+		StartCoroutine(WaitAndConnectToGameCenter());
 
 		InAppManager.OnPurchaseSkuOrderDate += OnPurchaseSkuOrderDate;
 		InAppManager.OnRestoreSkuOrderDate += OnRestoreSkuOrderDate;
@@ -222,7 +222,7 @@ public class GameManager : GameManagerBase
 	/// <summary>
 	/// Waits one frame, then listens for cloud saves only when local progress already exists.
 	/// </summary>
-	IEnumerator WaitAnConnetToGamecenter()
+	IEnumerator WaitAndConnectToGameCenter()
 	{
 		yield return null;
 		if (ProgressManager.instance.game.foundProgress)
@@ -332,21 +332,21 @@ public class GameManager : GameManagerBase
 	System.Action pOnNoVideoAction;
 	System.Collections.IEnumerator iCheckVideo;
 	
-	public void ShowSpilVideo(bool showNoVideo, System.Action<bool> onVideoSucses = null)
+	public void ShowSpilVideo(bool showNoVideo, System.Action<bool> onVideoSuccess = null)
 	{
 
 		AdvertWrapper.instance.ShowSpilVideo(showNoVideo
 		                                     , "Default"
-		                                     ,onVideoSucses
+		                                     ,onVideoSuccess
 		                                     ,()=>{
 
 			// On failure, time is unpaused and the no-video window is shown whatever showNoVideo
 			// says, then the caller gets false.
 			Time.timeScale = 1;
 			NoVideoAvailable.Show();
-			if (onVideoSucses != null)
+			if (onVideoSuccess != null)
 			{
-				onVideoSucses(false);
+				onVideoSuccess(false);
 			}
 		});
 	}
@@ -399,7 +399,7 @@ public class GameManager : GameManagerBase
 	{
 	}
 
-	void OnFBLogginIn(bool isLogged)
+	void OnFBLoggedIn(bool isLogged)
 	{
 		// The bonus is paid only while no Facebook id is stored. Storing it here makes the reward
 		// one-time.

@@ -26,7 +26,7 @@ public class InterfaceModel : MonoBehaviour
 		race.onShowResult += ShowResult;
 		race.OnMissionProgressUpdate += UpdateMission;
 		race.OnPositionProgressUpdate += UpdatePosition;
-		race.UpdateCoinLAbelEvent += UpdateCoins;
+		race.UpdateCoinLabelEvent += UpdateCoins;
 		race.OnShowBonusMessage += ShowBonusMessage;
 
 		UpdateCoins(race.coins);

@@ -33,7 +33,7 @@ public class LimitOfferForMAp : MonoBehaviour {
 	public GameObject icofuel;
 	public GameObject icofuelinf;
 	public Text priceGlobal;
-	private int c;
+	private int shownOffer;
 	
 	void OnEnable()
 	{
@@ -138,35 +138,35 @@ public class LimitOfferForMAp : MonoBehaviour {
 			{
 				ProgressManager.instance.game.forLimited = 0;
 			}
-			c = ProgressManager.instance.game.forLimited;
+			shownOffer = ProgressManager.instance.game.forLimited;
 			ProgressManager.instance.game.forLimited++;
 			// The rotation index is saved right away, so the next offer is picked even after a
 			// restart.
 			ProgressManager.SaveAll ();
 			// Only the first three offers can be shown; an index of 3 or more shows nothing.
-			if (c == 0)
+			if (shownOffer == 0)
 			{
-				gosImages [c].SetActive (true);
-				cheack (0);
-			} else if (c == 1)
+				gosImages [shownOffer].SetActive (true);
+				SetButtonOffer (0);
+			} else if (shownOffer == 1)
 			{
-				gosImages [c].SetActive (true);
-				cheack (1);
-			} else if (c == 2)
+				gosImages [shownOffer].SetActive (true);
+				SetButtonOffer (1);
+			} else if (shownOffer == 2)
 			{
-				gosImages [c].SetActive (true);
-				cheack (2);
+				gosImages [shownOffer].SetActive (true);
+				SetButtonOffer (2);
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Sets the icon, amount and price on the compact button to match the offer at index cc.
+	/// Sets the icon, amount and price on the compact button to match the offer at that index.
 	/// </summary>
-	void cheack(int cc = 0)
+	void SetButtonOffer(int offer = 0)
 	{
-		gosImages [cc].SetActive (true);
-		if (gosImages [c].name.Contains ("pack"))
+		gosImages [offer].SetActive (true);
+		if (gosImages [shownOffer].name.Contains ("pack"))
 		{
 			icofuel.SetActive (false);
 			icofuelinf.SetActive (false);
@@ -176,7 +176,7 @@ public class LimitOfferForMAp : MonoBehaviour {
 			priceGlobal.text = price1.text;
 			
 			
-		} else if (gosImages [cc].name.Contains ("gold"))
+		} else if (gosImages [offer].name.Contains ("gold"))
 		{
 			icofuel.SetActive (false);
 			icofuelinf.SetActive (false);
@@ -185,7 +185,7 @@ public class LimitOfferForMAp : MonoBehaviour {
 			textcoin.text = PriceConfig.instance.currency.coinsPack5.ToString ();
 			priceGlobal.text = price2.text;
 			
-		} else if (gosImages [cc].name.Contains ("fuel"))
+		} else if (gosImages [offer].name.Contains ("fuel"))
 		{
 			icofuel.SetActive (true);
 			icofuelinf.SetActive (true);
@@ -309,15 +309,15 @@ public class LimitOfferForMAp : MonoBehaviour {
 	/// </summary>
 	void BUYGLOBAL()
 	{
-		if (c == 0)
+		if (shownOffer == 0)
 		{
-			CheckByu (0);
-		} else if (c == 1)
+			BuyOffer (0);
+		} else if (shownOffer == 1)
 		{
-			CheckByu (1);
-		} else if (c == 2)
+			BuyOffer (1);
+		} else if (shownOffer == 2)
 		{
-			CheckByu (2);
+			BuyOffer (2);
 		}
 	}
 	
@@ -325,15 +325,15 @@ public class LimitOfferForMAp : MonoBehaviour {
 	/// Finds the offer type by a substring of the object name, so the offer objects must keep
 	/// "pack", "gold" or "fuel" in their names.
 	/// </summary>
-	void CheckByu(int cc = 0)
+	void BuyOffer(int offer = 0)
 	{
-		if (gosImages [cc].name.Contains ("pack"))
+		if (gosImages [offer].name.Contains ("pack"))
 		{
 			buypack ();
-		} else if (gosImages [cc].name.Contains ("gold"))
+		} else if (gosImages [offer].name.Contains ("gold"))
 		{
 			buyMoney ();
-		} else if (gosImages [cc].name.Contains ("fuel"))
+		} else if (gosImages [offer].name.Contains ("fuel"))
 		{
 			buyInf ();
 		}

@@ -13,7 +13,7 @@ public class Pool : PoolBase
 
     public List<FlyingRocket> rockets = new List<FlyingRocket>();
     /// <summary>
-    /// root is the steered rotation and pos the per-step move. Both are set in RocketChecker and
+    /// rotation is the steered heading and pos the per-step move. Both are set in RocketChecker and
     /// applied in RocketsUpdate.
     /// </summary>
     public class FlyingRocket
@@ -24,7 +24,7 @@ public class Pool : PoolBase
         public float angularSpeed;
         public float speed;
 
-        public Quaternion root;
+        public Quaternion rotation;
         public Vector3 pos;
 
         public FlyingRocket(Transform _t, Transform _e, float _angSpeed, float _speed, float _lifeTime = 2f)
@@ -37,7 +37,7 @@ public class Pool : PoolBase
 
             // Steering starts from the launch heading, so the first turns slerp away from the
             // spawn rotation.
-            root = transform.rotation;
+            rotation = transform.rotation;
         }
     }
     /// <summary>
@@ -54,7 +54,7 @@ public class Pool : PoolBase
                 if ( rocket.transform.gameObject.activeSelf ) {
 
                     rocket.transform.position += rocket.pos;
-                    rocket.transform.rotation = rocket.root;
+                    rocket.transform.rotation = rocket.rotation;
 
                     // Rockets aimed at the player's car keep that target. Every other rocket
                     // follows the weapon module's current target on each step.
@@ -254,9 +254,9 @@ public class Pool : PoolBase
     /// <summary>
     /// Every entry except none has a name here. none logs and returns null.
     /// </summary>
-    public static string name(Scraps scrup)
+    public static string name(Scraps scrap)
     {
-        switch (scrup)
+        switch (scrap)
         {
             case Scraps.w1_brick: return "world1_scrap_brick";
             case Scraps.w1_vase1: return "world1_scrap_vase1";
@@ -333,8 +333,8 @@ public class Pool : PoolBase
 	    return ScrapCommonLogic.instance.animateScrap(go, startPosition, angle, force, lifeTime, rotate, gravity);
 	}
 
-    public static void ScrapDirt(Scraps scrp, Vector2 startPosition, float angle, float force, float lifeTime, bool rotate = true, float gravity = 0.1f, string layer = null){
-        // This always spawns dirt_01 with a 2 second life and no rotation, whatever scrp is.
+    public static void ScrapDirt(Scraps scrap, Vector2 startPosition, float angle, float force, float lifeTime, bool rotate = true, float gravity = 0.1f, string layer = null){
+        // This always spawns dirt_01 with a 2 second life and no rotation, whatever scrap is.
         // lifeTime only controls the fade in DirtMove.
         GameObject go = Scrap(Scraps.scrap1, startPosition, angle, force, 2f, false, gravity);
         instance.StartCoroutine(instance.DirtMove(go, lifeTime));
@@ -462,7 +462,7 @@ public class Pool : PoolBase
 
                     // Turns about Z so the sprite's right axis points at the target, at a rate of
                     // deltaTime times angularSpeed.
-                    rocket.root = Quaternion.Slerp(rocket.root, Quaternion.AngleAxis(
+                    rocket.rotation = Quaternion.Slerp(rocket.rotation, Quaternion.AngleAxis(
                         Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg, Vector3.forward),
                         Time.deltaTime * rocket.angularSpeed);
                     // Speed scales by 2 divided by the remaining life: factor 1 at 2 s, factor 4

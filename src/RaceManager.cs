@@ -59,7 +59,7 @@ public class RaceManager : RaceManagerBase
     public event ShowToDoList onShowToDoList;
     public event UpdateMissionProgress OnMissionProgressUpdate;
     public event UpdatePositionProgress OnPositionProgressUpdate;
-    public event UpdateCoinLabel UpdateCoinLAbelEvent;
+    public event UpdateCoinLabel UpdateCoinLabelEvent;
     public event ShowBonusMessage OnShowBonusMessage;
     public event ShowTutorialD onShowTutorial;
     //PROPERTIES
@@ -513,7 +513,7 @@ public class RaceManager : RaceManagerBase
         GameObject start = GameObject.FindGameObjectWithTag("Start");
         
         bool ghost_create = false;
-        Car2DController GhostCar1 = null;
+        Car2DController ghostCar = null;
         // Ghost data is stored under keys like "pack_level_num" for num 0 to 4. Key "2_5_1" builds
         // the ghost from Car_Player_1. The first match wins, and null is returned when none
         // exists.
@@ -523,18 +523,18 @@ public class RaceManager : RaceManagerBase
             {
                 GameObject ghost = (GameObject)Instantiate(Resources.Load<GameObject>("Car_Player_" + num));
                 ghost.name = "Ghost";
-                GhostCar1 = ghost.GetComponent<Car2DController>();
-                GhostCar1.GhostModule.Enabled = true;
-                GhostCar1.Init();
-                GhostCar1.SkinerModule.Render.GhostAlpha(ghost.transform);
-                this.ghost = GhostCar1.gameObject.transform;
+                ghostCar = ghost.GetComponent<Car2DController>();
+                ghostCar.GhostModule.Enabled = true;
+                ghostCar.Init();
+                ghostCar.SkinerModule.Render.GhostAlpha(ghost.transform);
+                this.ghost = ghostCar.gameObject.transform;
                 // The ghost stays hidden until StartRace plays it back.
                 ghost.gameObject.SetActive(false);
                 this.ghost.position = start.transform.position + new Vector3(0, 3, 0);
                 ghost_create = true;
             }
         }
-        return GhostCar1;
+        return ghostCar;
     }
     #endregion
     #region RaceManager
@@ -730,7 +730,7 @@ public class RaceManager : RaceManagerBase
         // raised.
         if(!ProgressManager.instance.settings.chalengesStart)
         {
-            UpdateCoinLAbelEvent(_coins);
+            UpdateCoinLabelEvent(_coins);
             OnMissionProgressUpdate();
         }
     }

@@ -465,10 +465,10 @@ public class UIShopModel : MonoBehaviour
     public void OnPlayBtnClick()
     {
         // In pack 5, until the stars are collected, the race starts only through the video
-        // callback bun and skips the fuel check and fuel charge below.
+        // callback OnRaceVideo and skips the fuel check and fuel charge below.
         if (ProgressManager.instance.levels.active_pack == 5 && !ProgressManager.instance.game.spiel.isStarsCollected)
         {
-            GameManager.instance.ShowSpilVideo(false, bun);
+            GameManager.instance.ShowSpilVideo(false, OnRaceVideo);
             return;
         }
 
@@ -492,9 +492,9 @@ public class UIShopModel : MonoBehaviour
     /// Video callback. The race starts only when the flag is true; on false nothing happens and the
     /// player stays in the shop.
     /// </summary>
-    private void bun(bool a)
+    private void OnRaceVideo(bool watched)
     {
-        if (a)
+        if (watched)
         {
             RefreshStats();
             StartCoroutine(StartRace());
@@ -559,43 +559,43 @@ public class UIShopModel : MonoBehaviour
     /// </summary>
     protected void CheckUpgradesAchievements()
     {
-        int TOTAL = 0;
+        int total = 0;
 
         for (int i = 0; i < 5; i++)
         {
-            ProgressManager.CarUpgrades _carUpg = ProgressManager.instance.cars[i];
+            ProgressManager.CarUpgrades carUpgrades = ProgressManager.instance.cars[i];
 
             if (i == 0)
             {
-                TOTAL += _carUpg.boughtWheels;
-                TOTAL += _carUpg.boughtWeapons;
-                TOTAL += _carUpg.boughtAbsorbers;
-                TOTAL += _carUpg.engineActLev;
-                TOTAL += _carUpg.armorActLev;
-                TOTAL += _carUpg.nitroActLev;
+                total += carUpgrades.boughtWheels;
+                total += carUpgrades.boughtWeapons;
+                total += carUpgrades.boughtAbsorbers;
+                total += carUpgrades.engineActLev;
+                total += carUpgrades.armorActLev;
+                total += carUpgrades.nitroActLev;
             }
             else if (i == 1 && ProgressManager.instance.game.boughtCars[1])
             {
-                TOTAL += _carUpg.boughtWheels - 2;
-                TOTAL += _carUpg.boughtWeapons - 2;
-                TOTAL += _carUpg.boughtAbsorbers - 2;
-                TOTAL += _carUpg.engineActLev;
-                TOTAL += _carUpg.armorActLev;
-                TOTAL += _carUpg.nitroActLev;
+                total += carUpgrades.boughtWheels - 2;
+                total += carUpgrades.boughtWeapons - 2;
+                total += carUpgrades.boughtAbsorbers - 2;
+                total += carUpgrades.engineActLev;
+                total += carUpgrades.armorActLev;
+                total += carUpgrades.nitroActLev;
             }
             else if (i == 4 && ProgressManager.instance.game.boughtCars[4])
             {
-                TOTAL += _carUpg.boughtWheels - 4;
-                TOTAL += _carUpg.boughtWeapons - 4;
-                TOTAL += _carUpg.boughtAbsorbers - 4;
-                TOTAL += _carUpg.engineActLev - 4;
-                TOTAL += _carUpg.armorActLev - 4;
-                TOTAL += _carUpg.nitroActLev - 4;
+                total += carUpgrades.boughtWheels - 4;
+                total += carUpgrades.boughtWeapons - 4;
+                total += carUpgrades.boughtAbsorbers - 4;
+                total += carUpgrades.engineActLev - 4;
+                total += carUpgrades.armorActLev - 4;
+                total += carUpgrades.nitroActLev - 4;
             }
         }
 
-        GameCenterWrapper.AchievementUpdate(GameCenterWrapper.AchievementType.TRAINE_MECHANIC, TOTAL);
-        GameCenterWrapper.AchievementUpdate(GameCenterWrapper.AchievementType.JUNIOR_MECHANIC, TOTAL);
-        GameCenterWrapper.AchievementUpdate(GameCenterWrapper.AchievementType.SENIOR_MECHANIC, TOTAL);
+        GameCenterWrapper.AchievementUpdate(GameCenterWrapper.AchievementType.TRAINE_MECHANIC, total);
+        GameCenterWrapper.AchievementUpdate(GameCenterWrapper.AchievementType.JUNIOR_MECHANIC, total);
+        GameCenterWrapper.AchievementUpdate(GameCenterWrapper.AchievementType.SENIOR_MECHANIC, total);
     }
 }

@@ -256,7 +256,7 @@ public class RaceTests : GameTest
 		rocket = Pool.instance.rockets.Single ();
 		foreach (Transform rival in race.carTransforms.Skip (1))
 			rival.gameObject.SetActive (false);
-		rocket.root = rocket.transform.rotation = Quaternion.Euler (0, 0, 30);
+		rocket.rotation = rocket.transform.rotation = Quaternion.Euler (0, 0, 30);
 		Host.Frames (30);
 		Assert.Equal (30, rocket.transform.eulerAngles.z, 1);
 	}
